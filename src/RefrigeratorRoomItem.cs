@@ -1,0 +1,119 @@
+using System.Drawing;
+using CsGL.OpenGL;
+
+namespace RoomAndRoomItems
+{
+    public class Refrigerator : RectangularRoomItem
+    {
+        public Refrigerator()
+        {
+            width = 70;
+            depth = 60;
+            height = 180;
+            Color = Color.LightGray;
+        }
+
+        protected override void __Draw2D(System.Drawing.Graphics g)
+        {
+            SolidBrush sbrush = new SolidBrush(Color);
+            Pen pen = new Pen(Brushes.Black, 1.0f);
+
+            Point[] points = new Point[] { P1, P2, P3, P4 };
+            Point[] rotationAxisP = new Point[] { new Point((4 * P2.X + P3.X) / 5, (4 * P2.Y + P3.Y) / 5), new Point((4 * P1.X + P4.X) / 5, (4 * P1.Y + P4.Y) / 5) };
+
+            g.FillPolygon(sbrush, points);
+            g.DrawPolygon(pen, points);
+            g.DrawLine(pen, rotationAxisP[0], rotationAxisP[1]);
+
+            if (this.Selected)
+            {
+                g.FillRectangle(Brushes.Black, points[0].X - 3, points[0].Y - 3, 7, 7);
+                g.FillRectangle(Brushes.Black, points[1].X - 3, points[1].Y - 3, 7, 7);
+                g.FillRectangle(Brushes.Black, points[2].X - 3, points[2].Y - 3, 7, 7);
+                g.FillRectangle(Brushes.Black, points[3].X - 3, points[3].Y - 3, 7, 7);
+            }
+            else
+            {
+                g.DrawRectangle(pen, points[0].X - 3, points[0].Y - 3, 6, 6);
+                g.DrawRectangle(pen, points[1].X - 3, points[1].Y - 3, 6, 6);
+                g.DrawRectangle(pen, points[2].X - 3, points[2].Y - 3, 6, 6);
+                g.DrawRectangle(pen, points[3].X - 3, points[3].Y - 3, 6, 6);
+            }
+        }
+
+        protected override void __Draw3D()
+        {
+            double x1 = (P1.X - 222) / 200.0;
+            double y1 = (P1.Y - 197) / 200.0;
+            double x2 = (P2.X - 222) / 200.0;
+            double y2 = (P2.Y - 197) / 200.0;
+            double x3 = (P3.X - 222) / 200.0;
+            double y3 = (P3.Y - 197) / 200.0;
+            double x4 = (P4.X - 222) / 200.0;
+            double y4 = (P4.Y - 197) / 200.0;
+            double tHeight = (double)height / 200.0;
+
+            OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[15]);
+            OpenGL.glColor3f(Color.R / 255.0f, Color.G / 255.0f, Color.B / 255.0f);
+
+            OpenGL.glBegin(OpenGL.GL_QUADS);
+            OpenGL.glTexCoord2f(0.0f, 0.0f);
+            OpenGL.glVertex3f((float)x1, 0.0f, (float)y1);
+            OpenGL.glTexCoord2f(1.0f, 0.0f);
+            OpenGL.glVertex3f((float)x2, 0.0f, (float)y2);
+            OpenGL.glTexCoord2f(1.0f, 1.0f);
+            OpenGL.glVertex3f((float)x2, (float)tHeight, (float)y2);
+            OpenGL.glTexCoord2f(0.0f, 1.0f);
+            OpenGL.glVertex3f((float)x1, (float)tHeight, (float)y1);
+            OpenGL.glEnd();
+
+            OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[8]);
+
+            OpenGL.glBegin(OpenGL.GL_QUADS);
+            OpenGL.glTexCoord2f(0.0f, 0.0f);
+            OpenGL.glVertex3f((float)x1, 0.0f, (float)y1);
+            OpenGL.glTexCoord2f(1.0f, 0.0f);
+            OpenGL.glVertex3f((float)x4, 0.0f, (float)y4);
+            OpenGL.glTexCoord2f(1.0f, 1.0f);
+            OpenGL.glVertex3f((float)x4, (float)tHeight, (float)y4);
+            OpenGL.glTexCoord2f(0.0f, 1.0f);
+            OpenGL.glVertex3f((float)x1, (float)tHeight, (float)y1);
+            OpenGL.glEnd();
+
+            OpenGL.glBegin(OpenGL.GL_QUADS);
+            OpenGL.glTexCoord2f(0.0f, 0.0f);
+            OpenGL.glVertex3f((float)x3, 0.0f, (float)y3);
+            OpenGL.glTexCoord2f(1.0f, 0.0f);
+            OpenGL.glVertex3f((float)x2, 0.0f, (float)y2);
+            OpenGL.glTexCoord2f(1.0f, 1.0f);
+            OpenGL.glVertex3f((float)x2, (float)tHeight, (float)y2);
+            OpenGL.glTexCoord2f(0.0f, 1.0f);
+            OpenGL.glVertex3f((float)x3, (float)tHeight, (float)y3);
+            OpenGL.glEnd();
+
+            
+
+            OpenGL.glBegin(OpenGL.GL_QUADS);
+            OpenGL.glTexCoord2f(0.0f, 0.0f);
+            OpenGL.glVertex3f((float)x4, 0.0f, (float)y4);
+            OpenGL.glTexCoord2f(1.0f, 0.0f);
+            OpenGL.glVertex3f((float)x3, 0.0f, (float)y3);
+            OpenGL.glTexCoord2f(1.0f, 1.0f);
+            OpenGL.glVertex3f((float)x3, (float)tHeight, (float)y3);
+            OpenGL.glTexCoord2f(0.0f, 1.0f);
+            OpenGL.glVertex3f((float)x4, (float)tHeight, (float)y4);
+            OpenGL.glEnd();
+
+            OpenGL.glBegin(OpenGL.GL_QUADS);
+            OpenGL.glTexCoord2f(0.0f, 0.0f);
+            OpenGL.glVertex3f((float)x4, (float)tHeight, (float)y4);
+            OpenGL.glTexCoord2f(1.0f, 0.0f);
+            OpenGL.glVertex3f((float)x3, (float)tHeight, (float)y3);
+            OpenGL.glTexCoord2f(1.0f, 1.0f);
+            OpenGL.glVertex3f((float)x2, (float)tHeight, (float)y2);
+            OpenGL.glTexCoord2f(0.0f, 1.0f);
+            OpenGL.glVertex3f((float)x1, (float)tHeight, (float)y1);
+            OpenGL.glEnd();
+        }
+    }
+}

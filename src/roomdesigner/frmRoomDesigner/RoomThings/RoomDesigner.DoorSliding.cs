@@ -1,0 +1,87 @@
+using System.Drawing;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+using CsGL.OpenGL;
+
+namespace RoomAndRoomItems
+{
+	public class DoorSliding : Door
+	{
+		public DoorSliding()
+		{
+			this.Color = System.Drawing.Color.Brown;
+			this.height = 200;
+		}
+
+		protected override void __Draw2D(System.Drawing.Graphics g)
+		{
+			Pen pen = new Pen(this.Color, 1f);
+			g.DrawLine(pen, this.P1, this.P2);
+			if (this.Selected)
+			{
+				g.FillRectangle(Brushes.Black, this.P1.X - 3, this.P1.Y - 3, 7, 7);
+				g.FillRectangle(Brushes.Black, this.P2.X - 3, this.P2.Y - 3, 7, 7);
+				return;
+			}
+			g.DrawRectangle(pen, this.P1.X - 3, this.P1.Y - 3, 6, 6);
+			g.DrawRectangle(pen, this.P2.X - 3, this.P2.Y - 3, 6, 6);
+		}
+
+		protected override void __Draw3D()
+		{
+			double num = (double)(this.P1.X - 222) / 200.0;
+			double num2 = (double)(this.P1.Y - 197) / 200.0;
+			double num3 = (double)(this.P2.X - 222) / 200.0;
+			double num4 = (double)(this.P2.Y - 197) / 200.0;
+			double num5 = (double)this.height / 200.0;
+			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[2]);
+			CsGL.OpenGL.OpenGL.glColor3f(this.Color.R / 255f, this.Color.G / 255f, this.Color.B / 255f);
+			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num, 0f, (float)num2);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, 0f, (float)num4);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glEnd();
+			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[0]);
+			CsGL.OpenGL.OpenGL.glColor3f(1f, 1f, 1f);
+			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)RoomItem.parent.Height / 200f, (float)num4);
+			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)RoomItem.parent.Height / 200f, (float)num2);
+			CsGL.OpenGL.OpenGL.glEnd();
+		}
+
+		public override System.Drawing.Point[] Points
+		{
+			get
+			{
+				return new Point[]
+				{
+					this.P1,
+					this.P2
+				};
+			}
+		}
+
+		public override System.Drawing.Point[] Corners
+		{
+			get
+			{
+				return new Point[]
+				{
+					this.P1,
+					this.P2
+				};
+			}
+		}
+	}
+}
