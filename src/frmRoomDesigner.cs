@@ -926,6 +926,24 @@ namespace RoomDesigner {
       g.FillRectangle(Brushes.Navy, picRoomPlan.Right, picRoomPlan.Bottom, 4, 4);
     }
 
+    private void pnlRoomPlan_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+      if (new Rectangle(picRoomPlan.Right, picRoomPlan.Location.Y + picRoomPlan.Size.Height / 2 - 2, 4, 4).Contains(e.X, e.Y))
+        resizeState = ResizeActions.Right;
+      else if (new Rectangle(picRoomPlan.Location.X + picRoomPlan.Size.Width / 2 - 2, picRoomPlan.Bottom, 4, 4).Contains(e.X, e.Y))
+        resizeState = ResizeActions.Bottom;
+      else if (new Rectangle(picRoomPlan.Right, picRoomPlan.Bottom, 4, 4).Contains(e.X, e.Y))
+        resizeState = ResizeActions.BottomRight;
+    }
+
+    private void pnlRoomPlan_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
+      if (resizeState == ResizeActions.Right || resizeState == ResizeActions.BottomRight)
+        picRoomPlan.Width = e.X - picRoomPlan.Left;
+      if (resizeState == ResizeActions.Bottom || resizeState == ResizeActions.BottomRight)
+        picRoomPlan.Height = e.Y - picRoomPlan.Top;
+      if (resizeState != ResizeActions.None)
+        pnlRoomPlan.Refresh();
+    }
+
     private void pnlRoomPlan_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
       resizeState = ResizeActions.None;
       ClickLocation = Point.Empty;
@@ -934,6 +952,26 @@ namespace RoomDesigner {
     private void picRoomPlan_Paint(object sender, System.Windows.Forms.PaintEventArgs e) {
       // Paint the room
       room.Draw2D(e.Graphics);
+    }
+
+    private void picRoomPlan_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+      ClickLocation = new Point(e.X, e.Y);
+      switch (pressedButton) {
+        case Buttons.None:
+        case Buttons.Rotate:
+          room.SelectOnPlan(ClickLocation);
+          break;
+        case Buttons.Move:
+          if (room.SelectOnPlan(ClickLocation)) {
+            xOff = e.X - room.SelectedItemPosition.X;
+            yOff = e.Y - room.SelectedItemPosition.Y;
+          }
+          break;
+        default:
+          RoomItem item = (RoomItem)RoomItem.GetConstructor("RoomAndRoomItems." + pressedButton).Invoke(null);
+          changeCursor(room.CreateOnPlan(item, ClickLocation));
+          break;
+      }
     }
 
     private void picRoomPlan_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
@@ -1092,6 +1130,17 @@ namespace RoomDesigner {
 
     private void treeSelected_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e) {
       room.SelectOnFurnitureList(treeSelected.SelectedNode.Index);
+    }
+
+    private void treeSelected_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+      TreeNode n = treeSelected.GetNodeAt(e.X, e.Y);
+      if (n != null) {
+        treeSelected.SelectedNode = n;
+        if (room.SelectedItemCanBeDragged()) {
+          Size dragSize = SystemInformation.DragSize;
+          dragBox = new Rectangle(new Point(e.X - dragSize.Width / 2, e.Y - dragSize.Height / 2), dragSize);
+        }
+      }
     }
 
     private void treeSelected_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using AnalyticGeo;
@@ -303,6 +304,123 @@ namespace RoomAndRoomItems
 				return placementIndex < (placements.Length - 1);
 			}
 	
+			public void LearnPattern()
+			{
+				// the placed furniture and the spaces among it, with their bounding boxes
+				ArrayList learnt = new ArrayList();
+				IEnumerator enu = room.furniture.GetEnumerator();
+				while (enu.MoveNext())
+					if (((RoomItem)enu.Current).Draw)
+						learnt.Add(enu.Current);
+				if (learnt.Count == 0)
+					throw new Exception("No furniture is placed on the plan.");
+				enu = room.buildingBlocks.GetEnumerator();
+				while (enu.MoveNext())
+					if (enu.Current.GetType() == typeof(Space))
+						learnt.Add(enu.Current);
+
+				RoomItem[] learntItems = (RoomItem[])learnt.ToArray(typeof(RoomItem));
+				Rectangle[] boxes = new Rectangle[learntItems.Length];
+				Point[] topLefts = new Point[learntItems.Length];
+				for (int i = 0; i < learntItems.Length; i++)
+				{
+					Point[] p = learntItems[i].Points;
+					int minX = p[0].X, minY = p[0].Y, maxX = p[0].X, maxY = p[0].Y;
+					for (int j = 1; j < p.Length; j++)
+					{
+						minX = Math.Min(minX, p[j].X);
+						minY = Math.Min(minY, p[j].Y);
+						maxX = Math.Max(maxX, p[j].X);
+						maxY = Math.Max(maxY, p[j].Y);
+					}
+					boxes[i] = Rectangle.FromLTRB(minX, minY, maxX, maxY);
+					topLefts[i] = boxes[i].Location;
+				}
+
+				// items whose boxes overlap vertically share a row, horizontally a column
+				Rectangle[] sorted = (Rectangle[])boxes.Clone();
+				PointSort sort = new PointSort();
+				sort.SortByY();
+				Array.Sort(topLefts, sorted, sort);
+				ArrayList rowStart = new ArrayList(), rowEnd = new ArrayList();
+				for (int i = 0; i < sorted.Length; i++)
+				{
+					if (rowEnd.Count == 0 || sorted[i].Top >= (int)rowEnd[rowEnd.Count - 1])
+					{
+						rowStart.Add(sorted[i].Top);
+						rowEnd.Add(sorted[i].Bottom);
+					}
+					else if (sorted[i].Bottom > (int)rowEnd[rowEnd.Count - 1])
+						rowEnd[rowEnd.Count - 1] = sorted[i].Bottom;
+				}
+				sort.SortByX();
+				Array.Sort(topLefts, sorted, sort);
+				ArrayList columnStart = new ArrayList(), columnEnd = new ArrayList();
+				for (int i = 0; i < sorted.Length; i++)
+				{
+					if (columnEnd.Count == 0 || sorted[i].Left >= (int)columnEnd[columnEnd.Count - 1])
+					{
+						columnStart.Add(sorted[i].Left);
+						columnEnd.Add(sorted[i].Right);
+					}
+					else if (sorted[i].Right > (int)columnEnd[columnEnd.Count - 1])
+						columnEnd[columnEnd.Count - 1] = sorted[i].Right;
+				}
+
+				// lay the items out on the grid
+				int rows = rowStart.Count, columns = columnStart.Count;
+				RoomItem[][] grid = new RoomItem[rows][];
+				int[] gridWidths = new int[columns];
+				int[] gridHeights = new int[rows];
+				int[][] itemWidths = new int[rows][];
+				int[][] itemHeights = new int[rows][];
+				Point[][] gridTopLefts = new Point[rows][];
+				Point[][] itemTopLefts = new Point[rows][];
+				for (int c = 0; c < columns; c++)
+					gridWidths[c] = (int)columnEnd[c] - (int)columnStart[c];
+				for (int r = 0; r < rows; r++)
+				{
+					gridHeights[r] = (int)rowEnd[r] - (int)rowStart[r];
+					grid[r] = new RoomItem[columns];
+					itemWidths[r] = new int[columns];
+					itemHeights[r] = new int[columns];
+					gridTopLefts[r] = new Point[columns];
+					itemTopLefts[r] = new Point[columns];
+					for (int c = 0; c < columns; c++)
+						itemTopLefts[r][c] = gridTopLefts[r][c] = new Point((int)columnStart[c], (int)rowStart[r]);
+				}
+				for (int i = 0; i < learntItems.Length; i++)
+				{
+					Rectangle box = boxes[i];
+					int r = 0, c = 0;
+					while (box.Top >= (int)rowEnd[r])
+						r++;
+					while (box.Left >= (int)columnEnd[c])
+						c++;
+					if (grid[r][c] != null)
+						throw new Exception("Items in the pattern overlap.");
+					grid[r][c] = learntItems[i];
+					itemWidths[r][c] = box.Width;
+					itemHeights[r][c] = box.Height;
+					itemTopLefts[r][c] = box.Location;
+				}
+
+				int[] boundaries = extractBoundaryAngles((int[])rowStart.ToArray(typeof(int)), (int[])rowEnd.ToArray(typeof(int)),
+					(int[])columnStart.ToArray(typeof(int)), (int[])columnEnd.ToArray(typeof(int)));
+				Patterns.Pattern pattern = Patterns.Pattern.CreatePattern(grid, gridWidths, gridHeights, itemWidths, itemHeights, gridTopLefts, itemTopLefts, boundaries);
+
+				// append the pattern to the user's patterns
+				string path = Path.Combine(Application.StartupPath, "UserPatterns.txt");
+				Patterns.Pattern[] userPatterns = Patterns.Pattern.LoadPatterns(path);
+				if (userPatterns == null)
+					throw new Exception("User design patterns file inaccesible or corrupt.");
+				Patterns.Pattern[] allPatterns = new Patterns.Pattern[userPatterns.Length + 1];
+				userPatterns.CopyTo(allPatterns, 0);
+				allPatterns[userPatterns.Length] = pattern;
+				if (!Patterns.Pattern.SavePatterns(path, allPatterns))
+					throw new Exception("User design patterns file inaccesible.");
+			}
+
 			// convenience function for filling in the boundaries with corresponding angles
 			//  of the walls that form them
 			private int[] extractBoundaryAngles(int[] rowStart, int[] rowEnd, int[] columnStart, int[] columnEnd)
@@ -889,13 +1007,13 @@ namespace RoomAndRoomItems
 						Line.Position lp = l.GetPosition(points[i]);
 						switch (lp) 
 						{
-							case Line.Position.Colinear:
+							case Line.Position.Through:
 							{
 								// also potentially faulty
 								sideOverhang[West] = sideOverhang[East] = sideOverhang[North] = sideOverhang[South] = true;
 								break;
 							}
-							case Line.Position.Above:
+							case Line.Position.Top:
 							{
 								sideOverhang[West] = true;
 								break;
@@ -905,7 +1023,7 @@ namespace RoomAndRoomItems
 								sideOverhang[North] = true;
 								break;
 							}
-							case Line.Position.Below:
+							case Line.Position.Bottom:
 							{
 								sideOverhang[East] = true;
 								break;
@@ -915,22 +1033,22 @@ namespace RoomAndRoomItems
 								sideOverhang[South] = true;
 								break;
 							}
-							case Line.Position.LeftAbove:
+							case Line.Position.TopLeft:
 							{
 								sideOverhang[West] = sideOverhang[South] = true;
 								break;
 							}
-							case Line.Position.AboveRight:
+							case Line.Position.TopRight:
 							{
 								sideOverhang[North] = sideOverhang[West] = true;
 								break;
 							}
-							case Line.Position.RightBelow:
+							case Line.Position.BottomRight:
 							{
 								sideOverhang[North] = sideOverhang[East] = true;
 								break;
 							}
-							case Line.Position.BelowLeft:
+							case Line.Position.BottomLeft:
 							{
 								sideOverhang[East] = sideOverhang[South] = true;
 								break;
@@ -1302,6 +1420,17 @@ namespace RoomAndRoomItems
 				
 				// last round - to go to other patterns after given pattern has been exhausted
 				ExecutePattern(index + 1, 0, 0, patternCount, notFixed, initialNotFixed, itemIDs, availBoundaryLength,availBoundaryStart, placementsList, appliedPatterns, progressBar);
+			}
+
+			private void RecordPlacement(int[] itemIDs, ArrayList placementsList)
+			{
+				Placement[] placement = new Placement[items.Count];
+				for (int i = 0; i < items.Count; i++)
+				{
+					RoomItem item = (RoomItem)items[i];
+					placement[i] = new Placement(item.Position, item.Angle, item.Fixed, itemIDs[i]);
+				}
+				placementsList.Add(placement);
 			}
 
 			private int PlacePattern(Patterns.Pattern.ReturnInfo data, Stack appliedPatterns, int startBoundary, double[][] availBoundaryLength, PointF[][] availBoundaryStart)

@@ -238,6 +238,17 @@ namespace RoomDesigner
 
 		
 
+		private void treeAll_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			TreeNode n = treeAll.GetNodeAt(e.X, e.Y);
+			if (n != null)
+			{
+				treeAll.SelectedNode = n;
+				Size dragSize = SystemInformation.DragSize;
+				dragBox = new Rectangle(new Point(e.X - dragSize.Width / 2, e.Y - dragSize.Height / 2), dragSize);
+			}
+		}
+
 		private void treeAll_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Collections;
-using CSGL;
+using CsGL.OpenGL;
 using AnalyticGeo;
 
 namespace RoomAndRoomItems

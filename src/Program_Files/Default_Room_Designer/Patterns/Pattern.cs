@@ -66,6 +66,85 @@ namespace Patterns
 
 		#endregion
 
+		public void Initialize(ArrayList[] sepItems, Hashtable types)
+		{
+			//Give every item type named by the nodes a local index
+			Selection = 0;
+			type2index = new Hashtable();
+			for(int i = 0; i < nodes.Length; i++)
+			{
+				for(int j = 0; j < nodes[i].Length; j++)
+				{
+					Type t = nodes[i][j].Type;
+					if(t != null && t != typeof(Space) && !type2index.ContainsKey(t))
+					{
+						type2index.Add(t, type2index.Count);
+					}
+				}
+			}
+
+			//Count the compulsory and optional nodes of each type and find the room's items of it
+			int typeCount = type2index.Count;
+			matchingItems = new ArrayList[typeCount];
+			compulsoryCount = new int[typeCount];
+			optionalCount = new int[typeCount];
+			permutations = new int[typeCount];
+			foreach(Type t in type2index.Keys)
+			{
+				int index = (int)type2index[t];
+				matchingItems[index] = types.ContainsKey(t) ? sepItems[(int)types[t]] : new ArrayList();
+				for(int i = 0; i < nodes.Length; i++)
+				{
+					for(int j = 0; j < nodes[i].Length; j++)
+					{
+						if(nodes[i][j].Type == t)
+						{
+							if(nodes[i][j].Compulsory)
+							{
+								compulsoryCount[index]++;
+							}
+							else
+							{
+								optionalCount[index]++;
+							}
+						}
+					}
+				}
+			}
+
+			//The selections of each type multiply; the compulsory nodes limit the consecutive uses
+			maxSelection = 1;
+			maxConsecutive = -1;
+			int itemCount = 0;
+			isApplicable = (typeCount != 0);
+			foreach(Type t in type2index.Keys)
+			{
+				int index = (int)type2index[t];
+				int N = matchingItems[index].Count;
+				int RC = compulsoryCount[index];
+				if(N < RC)
+				{
+					isApplicable = false;
+				}
+				if(RC > 0 && (maxConsecutive == -1 || N / RC < maxConsecutive))
+				{
+					maxConsecutive = N / RC;
+				}
+				itemCount += N;
+				permutations[index] = P(N,RC) * P(optionalCount[index],N - RC);
+				maxSelection *= permutations[index];
+			}
+			if(maxConsecutive == -1)
+			{
+				maxConsecutive = itemCount;
+			}
+			if(!isApplicable || maxConsecutive == 0)
+			{
+				isApplicable = false;
+				maxSelection = 0;
+			}
+		}
+
 		public ReturnInfo Apply()
 		{
 			ReturnInfo retInfo = new ReturnInfo();
