@@ -86,7 +86,8 @@ namespace RoomDesigner.Tests
 		}
 
 		// Answers, one after another, the modal dialogs that the next call opens: each step is a button's text,
-		// followed by a file name or a colour where the dialog asks for one.
+		// after what is to be done in the dialog first, if anything, and followed by a file name or a colour
+		// where the dialog asks for one.
 		// The message boxes' texts are kept in Said.
 		public static ArrayList Said = new ArrayList();
 
@@ -103,6 +104,8 @@ namespace RoomDesigner.Tests
 				if (!dialog.Modal || dialog == answered)
 					return;
 				answered = dialog;
+				if (answers.Peek() is Action<Form>)
+					((Action<Form>)answers.Dequeue())(dialog);
 				string button = (string)answers.Dequeue();
 				if (answers.Count > 0 && answers.Peek() is Color)
 					((ColorDialog)Get<CommonDialog>(dialog, "owner")).Color = (Color)answers.Dequeue();
