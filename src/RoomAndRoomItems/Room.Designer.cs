@@ -204,7 +204,7 @@ namespace RoomAndRoomItems
 					statusBar.Refresh();
 
 					// load patterns from user file
-					Patterns.Pattern[] userPredPatterns = Patterns.Pattern.LoadPatterns(Application.StartupPath + "\\UserPatterns.txt");
+					Patterns.Pattern[] userPredPatterns = Patterns.Pattern.LoadPatterns(Path.Combine(Application.StartupPath, "UserPatterns.txt"));
 					if (userPredPatterns == null)
 						throw new Exception("User design patterns file inaccesible or corrupt.");
 
@@ -212,7 +212,7 @@ namespace RoomAndRoomItems
 					Patterns.Pattern[] defaultPatterns;
 					if (useDefault)
 					{
-						defaultPatterns = Patterns.Pattern.LoadPatterns(Application.StartupPath + "\\Patterns.txt");
+						defaultPatterns = Patterns.Pattern.LoadPatterns(Path.Combine(Application.StartupPath, "Patterns.txt"));
 						if (defaultPatterns == null)
 							throw new Exception("Design patterns file inaccesible or corrupt.");
 					}
