@@ -11,6 +11,7 @@ namespace CsGL.OpenGL
 	{
 		const string LIB_GL = "libGL.so.1";
 		const int GLX_RGBA = 4, GLX_DOUBLEBUFFER = 5, GLX_DEPTH_SIZE = 12;
+		const int WM_KEYDOWN = 0x0100;
 
 		[DllImport("libX11.so.6")] static extern int XDefaultScreen(IntPtr display);
 		[DllImport(LIB_GL)] static extern IntPtr glXChooseVisual(IntPtr display, int screen, int[] attributes);
@@ -21,6 +22,7 @@ namespace CsGL.OpenGL
 
 		IntPtr display = IntPtr.Zero;
 		IntPtr context = IntPtr.Zero;
+		bool preprocessed = false;
 
 		protected virtual void InitGLContext()
 		{
@@ -53,6 +55,23 @@ namespace CsGL.OpenGL
 				context = IntPtr.Zero;
 			}
 			base.OnHandleDestroyed(e);
+		}
+
+		// Mono's Application.DoEvents, which keeps the view drawn, skips the message loop's dialog-key step
+		// (PreProcessMessage, then ProcessDialogKey): it is taken here for the keys that reach the control unseen.
+		public override bool PreProcessMessage(ref Message msg)
+		{
+			bool handled = base.PreProcessMessage(ref msg);
+			preprocessed = (msg.Msg == WM_KEYDOWN && !handled);
+			return handled;
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			if (!preprocessed && !IsInputKey(e.KeyData))
+				ProcessDialogKey(e.KeyData);
+			preprocessed = false;
 		}
 
 		protected override void OnPaintBackground(PaintEventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using CsGL.OpenGL;
 using SimpleGraphics;
 using System.Windows.Forms;
@@ -84,25 +85,25 @@ namespace openGLDrawing {
 		protected bool LoadTextures()
 		{
             string appPath = System.Windows.Forms.Application.StartupPath;
-            string blank = appPath + @"\images\blank.bmp";
-            string window = appPath + @"\images\window.bmp";
-            string door1 = appPath + @"\images\door1wing.bmp";
-            string door2 = appPath + @"\images\door2wing.bmp";
-            string fireplace = appPath + @"\images\fireplace.bmp";
-            string radiator = appPath + @"\images\radiator.bmp";
-            string bedsheet = appPath + @"\images\bedsheet.bmp";
-            string bedstand = appPath + @"\images\bedstand.bmp";
-            string tile = appPath + @"\images\tile.bmp";
-            string drawers = appPath + @"\images\drawers.bmp";
-            string cupboard = appPath + @"\images\cupboard.bmp";
-            string buffet = appPath + @"\images\buffet.bmp";
-            string wardrobe = appPath + @"\images\wardrobe.bmp";
-            string dressingTable = appPath + @"\images\dressingTable.bmp";
-            string dishwasher = appPath + @"\images\dishwasher.bmp";
-            string refrigerator = appPath + @"\images\refrigerator.bmp";
-            string stove = appPath + @"\images\stove.bmp";
-            string tv = appPath + @"\images\tv.bmp";
-            string washingMachine = appPath + @"\images\washingMachine.bmp";
+            string blank = Path.Combine(appPath, "images", "blank.bmp");
+            string window = Path.Combine(appPath, "images", "window.bmp");
+            string door1 = Path.Combine(appPath, "images", "door1wing.bmp");
+            string door2 = Path.Combine(appPath, "images", "door2wing.bmp");
+            string fireplace = Path.Combine(appPath, "images", "fireplace.bmp");
+            string radiator = Path.Combine(appPath, "images", "radiator.bmp");
+            string bedsheet = Path.Combine(appPath, "images", "bedsheet.bmp");
+            string bedstand = Path.Combine(appPath, "images", "bedstand.bmp");
+            string tile = Path.Combine(appPath, "images", "tile.bmp");
+            string drawers = Path.Combine(appPath, "images", "drawers.bmp");
+            string cupboard = Path.Combine(appPath, "images", "cupboard.bmp");
+            string buffet = Path.Combine(appPath, "images", "buffet.bmp");
+            string wardrobe = Path.Combine(appPath, "images", "wardrobe.bmp");
+            string dressingTable = Path.Combine(appPath, "images", "dressingTable.bmp");
+            string dishwasher = Path.Combine(appPath, "images", "dishwasher.bmp");
+            string refrigerator = Path.Combine(appPath, "images", "refrigerator.bmp");
+            string stove = Path.Combine(appPath, "images", "stove.bmp");
+            string tv = Path.Combine(appPath, "images", "tv.bmp");
+            string washingMachine = Path.Combine(appPath, "images", "washingMachine.bmp");
 
 		    try
 			{
