@@ -387,7 +387,7 @@ namespace RoomAndRoomItems
 					gridTopLefts[r] = new Point[columns];
 					itemTopLefts[r] = new Point[columns];
 					for (int c = 0; c < columns; c++)
-						itemTopLefts[r][c] = gridTopLefts[r][c] = new Point((int)columnStart[c], (int)rowStart[r]);
+						gridTopLefts[r][c] = new Point((int)columnStart[c], (int)rowStart[r]);
 				}
 				for (int i = 0; i < learntItems.Length; i++)
 				{

@@ -11,7 +11,7 @@ namespace RoomDesigner.Tests
 	public class FurnitureTests
 	{
 		// opens Add Furniture... and double-clicks the catalogue's leaves of these names
-		public static void AddFurniture(Ui ui, params string[] names)
+		internal static void AddFurniture(Ui ui, params string[] names)
 		{
 			Ui.Answer((Action<Form>)delegate(Form dialog)
 			{
@@ -29,7 +29,7 @@ namespace RoomDesigner.Tests
 		}
 
 		// drags the n-th entry of the furniture list onto the plan
-		public static bool Place(Ui ui, int n, int x, int y)
+		internal static bool Place(Ui ui, int n, int x, int y)
 		{
 			TreeNode node = ui.Form.treeSelected.Nodes[n];
 			ui.Call("treeSelected_MouseDown", ui.Form.treeSelected, Ui.Mouse(node.Bounds.X + 5, node.Bounds.Y + 5));

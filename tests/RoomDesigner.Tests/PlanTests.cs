@@ -62,7 +62,7 @@ namespace RoomDesigner.Tests
 				ui.Drag(50, 50, 250, 50);
 				// a click without a drag makes nothing
 				ui.Drag(100, 150, 100, 150);
-				Assert.Equal(1, ui.Blocks.Count);
+				Assert.Single(ui.Blocks);
 
 				// a column across the wall is refused while it is drawn, and not kept
 				ui.Menu("mItemColumnRect");
@@ -70,7 +70,7 @@ namespace RoomDesigner.Tests
 				ui.Call("picRoomPlan_MouseMove", ui.Plan, Ui.Mouse(130, 80));
 				Assert.Equal(Cursors.No, ui.Plan.Cursor);
 				ui.Call("picRoomPlan_MouseUp", ui.Plan, Ui.Mouse(130, 80));
-				Assert.Equal(1, ui.Blocks.Count);
+				Assert.Single(ui.Blocks);
 
 				// a wall started and ended close to corners snaps to them
 				ui.Tool("tbarWall");
@@ -154,8 +154,7 @@ namespace RoomDesigner.Tests
 				ui.Tool("tbarArrow");
 				ui.Drag(100, 20, 100, 20);
 				ui.Tool("tbarDelete");
-				Assert.Equal(1, ui.Blocks.Count);
-				Assert.Equal(new Point(200, 20), ((RoomItem)ui.Blocks[0]).Position);
+				Assert.Equal(new Point(200, 20), ((RoomItem)Assert.Single(ui.Blocks)).Position);
 				Assert.False(ui.Room.AnItemSelected());
 			}
 		}

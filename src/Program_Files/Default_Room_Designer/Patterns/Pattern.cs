@@ -116,16 +116,11 @@ namespace Patterns
 			maxSelection = 1;
 			maxConsecutive = -1;
 			int itemCount = 0;
-			isApplicable = (typeCount != 0);
 			foreach(Type t in type2index.Keys)
 			{
 				int index = (int)type2index[t];
 				int N = matchingItems[index].Count;
 				int RC = compulsoryCount[index];
-				if(N < RC)
-				{
-					isApplicable = false;
-				}
 				if(RC > 0 && (maxConsecutive == -1 || N / RC < maxConsecutive))
 				{
 					maxConsecutive = N / RC;
@@ -138,9 +133,10 @@ namespace Patterns
 			{
 				maxConsecutive = itemCount;
 			}
-			if(!isApplicable || maxConsecutive == 0)
+			//Without items for its compulsory nodes the pattern can't be applied
+			isApplicable = (maxConsecutive > 0);
+			if(!isApplicable)
 			{
-				isApplicable = false;
 				maxSelection = 0;
 			}
 		}
