@@ -25,6 +25,8 @@ namespace RoomDesigner.Tests
 
 		public void Dispose()
 		{
+			if (Form.glc != null)
+				Form.glc.Dispose();
 			Form.Dispose();
 		}
 

@@ -14,16 +14,16 @@ namespace RoomDesigner.Tests
 		static void DrawRoom(Ui ui)
 		{
 			ui.Tool("tbarWall");
-			ui.Drag(20, 20, 120, 20);
+			ui.Drag(20, 20, 40, 20);
 			ui.Menu("mItemDoor1Wing");
-			ui.Drag(120, 20, 200, 20);
+			ui.Drag(40, 20, 100, 20);
 			ui.Tool("tbarWall");
-			ui.Drag(200, 20, 420, 20);
+			ui.Drag(100, 20, 420, 20);
 			ui.Drag(420, 20, 420, 380);
 			ui.Drag(420, 380, 20, 380);
 			ui.Drag(20, 380, 20, 20);
 			ui.Menu("mItemWindow2Wing");
-			ui.Drag(260, 20, 360, 20);
+			ui.Drag(320, 20, 400, 20);
 			ui.Menu("mItemColumnRound");
 			ui.Drag(60, 150, 100, 190);
 			FurnitureTests.AddFurniture(ui, "Coffee Table", "Double Bed", "Wardrobe", "Round Table", "Chair");
@@ -70,11 +70,18 @@ namespace RoomDesigner.Tests
 						Assert.StartsWith("Your room in 3D : ", canvas.Text);
 						Assert.False(canvas.view.finished);
 						Assert.NotEqual(0u, canvas.view.texture[18]);
+
+						// ahead lies the wall at 177 cm, which is kept 40 cm away
+						for (int i = 0; i < 20; i++)
+							Key(canvas, Keys.Up);
+						float z = Ui.Get<float>(canvas.view, "zpos");
+						Assert.InRange(200 * z + 197, 60f, 100f);
+
 						Key(canvas, Keys.Left);
 						Key(canvas, Keys.Down);
 						Key(canvas, Keys.PageUp);
 						Assert.Equal(5f, Ui.Get<float>(canvas.view, "heading"));
-						Assert.NotEqual(0f, Ui.Get<float>(canvas.view, "zpos"));
+						Assert.True(Ui.Get<float>(canvas.view, "zpos") > z);
 						Assert.Equal(-1f, Ui.Get<float>(canvas.view, "lookupdown"));
 						Key(canvas, Keys.Escape);
 					});
@@ -85,25 +92,6 @@ namespace RoomDesigner.Tests
 				ui.Tool("tbarWall");
 				ui.Drag(300, 340, 350, 340);
 				Assert.Equal(9, ui.Blocks.Count);
-			}
-		}
-
-		[Fact]
-		public void WalkStopsAtAWall()
-		{
-			using (Ui ui = new Ui())
-			{
-				ui.Tool("tbarWall");
-				ui.Drag(20, 20, 420, 20);
-				View3D(ui, delegate(GLCanvas canvas)
-				{
-					// ahead lies the wall at 177 cm, which is kept 40 cm away
-					for (int i = 0; i < 20; i++)
-						Key(canvas, Keys.Up);
-					float z = Ui.Get<float>(canvas.view, "zpos");
-					Assert.InRange(200 * z + 197, 60f, 100f);
-					Key(canvas, Keys.Escape);
-				});
 			}
 		}
 
