@@ -166,7 +166,7 @@ namespace RoomDesigner.Tests
 				Assert.Equal("0\r\n", File.ReadAllText(userPatterns));
 			}
 		}
-	
+
 		[Fact]
 		public void PatternIsAppliedAsOftenAsTheItemsAllow()
 		{

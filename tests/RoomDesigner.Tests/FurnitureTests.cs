@@ -130,7 +130,7 @@ namespace RoomDesigner.Tests
 				}
 			}
 		}
-	
+
 		[Fact]
 		public void PlacedPieceIsEditedLikeABlock()
 		{

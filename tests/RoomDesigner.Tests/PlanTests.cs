@@ -80,7 +80,7 @@ namespace RoomDesigner.Tests
 				Assert.Equal(new Point(249, 200), ((RoomItem)ui.Blocks[1]).Points[1]);
 			}
 		}
-	
+
 		[Fact]
 		public void ArrowSelectsWhatIsClicked()
 		{
@@ -158,7 +158,7 @@ namespace RoomDesigner.Tests
 				Assert.False(ui.Room.AnItemSelected());
 			}
 		}
-	
+
 		[Fact]
 		public void ChangeColorColorsTheSelectedItem()
 		{
