@@ -10,16 +10,18 @@ namespace AnalyticGeo
 
         public override bool Equals(object obj)
         {
-            return obj.GetType() == typeof(Line) && (Line)obj == this;
+            return obj is Line && (Line)obj == this;
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return p1.GetHashCode() ^ p2.GetHashCode();
         }
 
         public static bool operator ==(Line l1, Line l2)
         {
+            if ((object)l1 == null || (object)l2 == null)
+                return (object)l1 == (object)l2;
             return l1.p1 == l2.p1 && l1.p2 == l2.p2 || l1.p2 == l2.p1 && l1.p1 == l2.p2;
         }
 

@@ -61,6 +61,9 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(pen, p[2].X - 3, p[2].Y - 3, 6, 6);
                 g.DrawRectangle(pen, p[3].X - 3, p[3].Y - 3, 6, 6);
             }
+            brush.Dispose();
+            brushx.Dispose();
+            pen.Dispose();
         }
 
         protected override void __Draw3D()
@@ -308,6 +311,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(pen, p[2].X - 3, p[2].Y - 3, 6, 6);
                 g.DrawRectangle(pen, p[3].X - 3, p[3].Y - 3, 6, 6);
             }
+            brush.Dispose();
+            pen.Dispose();
         }
 
         protected override void __Draw3D()

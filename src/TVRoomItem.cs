@@ -39,6 +39,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(pen, points[2].X - 3, points[2].Y - 3, 6, 6);
                 g.DrawRectangle(pen, points[3].X - 3, points[3].Y - 3, 6, 6);
             }
+            sbrush.Dispose();
+            pen.Dispose();
         }
 
         protected override void __Draw3D()
@@ -118,22 +120,22 @@ namespace RoomAndRoomItems
             float r = (float)width / 6400.0f;
             OpenGL.glTranslatef((float)x1, (float)tHeight / 2, (float)y1);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 200.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x1, (float)-tHeight / 2, (float)-y1);
             OpenGL.glTranslatef((float)x2, (float)tHeight / 2, (float)y2);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 200.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x2, (float)-tHeight / 2, (float)-y2);
             OpenGL.glTranslatef((float)x3, (float)tHeight / 2, (float)y3);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 200.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x3, (float)-tHeight / 2, (float)-y3);
             OpenGL.glTranslatef((float)x4, (float)tHeight / 2, (float)y4);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 200.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x4, (float)-tHeight / 2, (float)-y4);
         }

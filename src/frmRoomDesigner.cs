@@ -1334,6 +1334,8 @@ namespace RoomDesigner {
         // Save Room
         room.SaveToFile(saveFileDialog.FileName, picRoomPlan.Height, picRoomPlan.Width);
       }
+      else
+        quitting = false;
 
       // Clean up
       saveFileDialog.Dispose();
@@ -1358,6 +1360,7 @@ namespace RoomDesigner {
         room.Draw2D(g);
         bmp.Save(saveFileDialog.FileName, ImageFormat.Bmp);
         g.Dispose();
+        bmp.Dispose();
       }
 
       saveFileDialog.Dispose();

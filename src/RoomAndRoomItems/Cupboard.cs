@@ -92,6 +92,8 @@ namespace RoomAndRoomItems
             g.DrawRectangle(pen, pt[2].X - 3, pt[2].Y - 3, 6, 6);
             g.DrawRectangle(pen, pt[3].X - 3, pt[3].Y - 3, 6, 6);
          }
+         br.Dispose();
+         pen.Dispose();
       }
 
       protected override void __Draw3D()

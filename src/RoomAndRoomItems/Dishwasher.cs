@@ -49,6 +49,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(dishwasherPen, pp[2].X - 3, pp[2].Y - 3, 6, 6);
                 g.DrawRectangle(dishwasherPen, pp[3].X - 3, pp[3].Y - 3, 6, 6);
             }
+            dishwasherBrush.Dispose();
+            dishwasherPen.Dispose();
         }
 
         protected override void __Draw3D()

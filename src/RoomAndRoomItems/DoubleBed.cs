@@ -66,6 +66,8 @@ namespace RoomAndRoomItems
         g.DrawRectangle(p, rect[2].X - 3, rect[2].Y - 3, 6, 6);
         g.DrawRectangle(p, rect[3].X - 3, rect[3].Y - 3, 6, 6);
       }
+      hb.Dispose();
+      p.Dispose();
     }
 
     /// <inheritdoc/>
@@ -90,22 +92,22 @@ namespace RoomAndRoomItems
       OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[6]);
 
       OpenGL.glColor3f((float)Color.R / 255, (float)Color.G / 255, (float)Color.B / 255);
-      OpenGL.glTranslatef((float)X_P1_c, (float)height_ / 1.45F, (float)(Y_P1_c - depth / 1600));
+      OpenGL.glTranslatef((float)X_P1_c, (float)height_ / 1.45F, (float)(Y_P1_c - depth / 1600.0));
       OpenGL.glRotatef(90, 0, 1, 0);
       OpenGL.glRotatef((float)-this.Angle, 0, 1, 0);
       GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, ((double)depth / 1600), ((double)depth / 1600), ((double)this.width / 200), 32, 32);
       GLU.gluDisk(RoomItem.parent.glc.view.quadratic, .0, ((double)depth / 1600), 32, 32);
       OpenGL.glRotatef((float)this.Angle, 0, 1, 0);
       OpenGL.glRotatef(-90, 0, 1, 0);
-      OpenGL.glTranslatef((float)-X_P1_c, -((float)height_ / 1.45F), (float)-(Y_P1_c - depth / 1600));
+      OpenGL.glTranslatef((float)-X_P1_c, -((float)height_ / 1.45F), (float)-(Y_P1_c - depth / 1600.0));
 
-      OpenGL.glTranslatef((float)X_P2_c, (float)height_ / 1.45F, (float)(Y_P2_c - depth / 1600));
+      OpenGL.glTranslatef((float)X_P2_c, (float)height_ / 1.45F, (float)(Y_P2_c - depth / 1600.0));
       OpenGL.glRotatef(90, 0, 1, 0);
       OpenGL.glRotatef((float)-this.Angle, 0, 1, 0);
       GLU.gluDisk(RoomItem.parent.glc.view.quadratic, .0, ((double)depth / 1600), 32, 32);
       OpenGL.glRotatef((float)this.Angle, 0, 1, 0);
       OpenGL.glRotatef(-90, 0, 1, 0);
-      OpenGL.glTranslatef((float)-X_P2_c, -((float)height_ / 1.45F), (float)-(Y_P2_c - depth / 1600));
+      OpenGL.glTranslatef((float)-X_P2_c, -((float)height_ / 1.45F), (float)-(Y_P2_c - depth / 1600.0));
 
       OpenGL.glBegin(OpenGL.GL_POLYGON);
       OpenGL.glTexCoord2f(0, 0);

@@ -36,6 +36,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(p, points[2].X - 3, points[2].Y - 3, 6, 6);
                 g.DrawRectangle(p, points[3].X - 3, points[3].Y - 3, 6, 6);
             }
+            bHatch.Dispose();
+            p.Dispose();
         }
         protected override void __Draw3D()
         {

@@ -35,7 +35,7 @@ namespace RoomAndRoomItems
                 System.Drawing.Point[] p1m = new System.Drawing.Point[n];
                 System.Drawing.Point[] p2m = new System.Drawing.Point[n];
 
-                for (t = 1; t < n - 1; t++)
+                for (t = 1; t < n; t++)
                 {
                     p1m[t - 1].X = ((n - t) * P1.X + t * P4.X) / n;
                     p1m[t - 1].Y = ((n - t) * P1.Y + t * P4.Y) / n;
@@ -43,7 +43,7 @@ namespace RoomAndRoomItems
                     p2m[t - 1].Y = ((n - t) * P2.Y + t * P3.Y) / n;
                 }
 
-                for (t = 0; t < n; t++)
+                for (t = 0; t < n - 1; t++)
                 {
                     g.DrawLine(stairsPen, p1m[t], p2m[t]);
                 }
@@ -67,6 +67,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(stairsPen, pp[2].X - 3, pp[2].Y - 3, 6, 6);
                 g.DrawRectangle(stairsPen, pp[3].X - 3, pp[3].Y - 3, 6, 6);
             }
+            stairsBrush.Dispose();
+            stairsPen.Dispose();
         }
 
         protected override void __Draw3D()
@@ -78,8 +80,8 @@ namespace RoomAndRoomItems
                 int step   = 15;
                 int n      = height / step;
 
-                System.Drawing.Point[] p1m = new System.Drawing.Point[n - 1];
-                System.Drawing.Point[] p2m = new System.Drawing.Point[n - 1];
+                System.Drawing.Point[] p1m = new System.Drawing.Point[n];
+                System.Drawing.Point[] p2m = new System.Drawing.Point[n];
 
                 double[] x1 = new double[n + 1];
                 double[] y1 = new double[n + 1];

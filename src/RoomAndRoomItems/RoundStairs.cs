@@ -86,6 +86,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(stairsPen, P3.X - 3, P3.Y - 3, 6, 6);
                 g.DrawRectangle(stairsPen, P4.X - 3, P4.Y - 3, 6, 6);
             }
+            stairsBrush.Dispose();
+            stairsPen.Dispose();
         }
 
         protected override void __Draw3D()

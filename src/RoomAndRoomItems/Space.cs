@@ -51,6 +51,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(operturePen, pp[2].X - 3, pp[2].Y - 3, 6, 6);
                 g.DrawRectangle(operturePen, pp[3].X - 3, pp[3].Y - 3, 6, 6);
             }
+            operturBrush.Dispose();
+            operturePen.Dispose();
         }
 
         protected override void __Draw3D()

@@ -27,6 +27,7 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(p, P3.X - 3, P3.Y - 3, 6, 6);
                 g.DrawRectangle(p, P4.X - 3, P4.Y - 3, 6, 6);
             }
+            p.Dispose();
         }
         protected override void __Draw3D()
         {

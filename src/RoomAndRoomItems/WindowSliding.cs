@@ -20,6 +20,7 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(p, P1.X - 3, P1.Y - 3, 6, 6);
                 g.DrawRectangle(p, P2.X - 3, P2.Y - 3, 6, 6);
             }
+            p.Dispose();
         }
 
         protected override void __Draw3D()

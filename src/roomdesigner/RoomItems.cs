@@ -39,6 +39,7 @@ namespace RoomAndRoomItems
 				g.DrawRectangle(pen, P1.X-3, P1.Y-3, 6, 6);
 				g.DrawRectangle(pen, this.P2.X-3, this.P2.Y-3, 6, 6);
 			}
+			pen.Dispose();
 		}
 
 		protected override void __Draw3D() {
@@ -140,6 +141,8 @@ namespace RoomAndRoomItems
 				g.DrawRectangle(pen, points[2].X-3, points[2].Y-3, 6, 6);
 				g.DrawRectangle(pen, points[3].X-3, points[3].Y-3, 6, 6);
 			}
+			brush.Dispose();
+			pen.Dispose();
 		}
 
 		/// <summary>
@@ -377,6 +380,8 @@ namespace RoomAndRoomItems
 				g.DrawRectangle(pen, P3.X-3, P3.Y-3, 6, 6);
 				g.DrawRectangle(pen, P4.X-3, P4.Y-3, 6, 6);
 			}
+			brush.Dispose();
+			pen.Dispose();
 		}
 
 		/// <summary>

@@ -92,6 +92,11 @@ namespace RoomDesigner.Tests
 				Assert.Equal(new object[] { "Do you want to save changes to your room?" }, Ui.Said.ToArray());
 				Assert.True(ui.Form.Visible);
 
+				// a save given up keeps the room open
+				Ui.Answer("Yes", "Cancel", "");
+				ui.Menu("mnuQuit");
+				Assert.False(ui.Form.IsDisposed);
+
 				string path = TempFile(".rdf");
 				Ui.Answer("Yes", "Save", path);
 				ui.Menu("mnuQuit");

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using AnalyticGeo;
 using RoomAndRoomItems;
 using Xunit;
 
@@ -50,6 +51,8 @@ namespace RoomDesigner.Tests
 								dark++;
 					Assert.True(dark > 20, kinds[i].Name + " is not drawn");
 				}
+				// the stairs' 13 steps (200 cm high) show 12 lines, the last one 4 px above the bottom edge
+				Assert.True(plan.GetPixel(365, 166).GetBrightness() < 0.5);
 			}
 		}
 
@@ -140,6 +143,11 @@ namespace RoomDesigner.Tests
 				Assert.EndsWith("|True", door.ToString());
 				ui.Tool("tbarFlip");
 				Assert.EndsWith("|False", door.ToString());
+				// the copy that each change is tried on keeps the hinge side
+				Assert.EndsWith("|False", door.Clone().ToString());
+				Window1Wing window = new Window1Wing();
+				window.Flip();
+				Assert.EndsWith("|False", window.Clone().ToString());
 			}
 		}
 
@@ -169,6 +177,7 @@ namespace RoomDesigner.Tests
 				Ui.Answer("OK", Color.Red);
 				ui.Tool("tbarColors");
 				Assert.Equal(Color.Red, ui.Room.SelectedItemColor);
+				Assert.Equal(Color.Red, ((RoomItem)ui.Blocks[0]).Clone().Color);
 				Assert.Equal(Color.Red.ToArgb(), ui.PlanBitmap().GetPixel(125, 125).ToArgb());
 			}
 		}
@@ -199,6 +208,15 @@ namespace RoomDesigner.Tests
 				Assert.Equal(80, column.Width);
 				Assert.Equal("80", ui.Form.txtProp1.Text);
 			}
+		}
+
+		[Fact]
+		public void LinesAreEqualByTheirEndsAndNotEqualToNull()
+		{
+			Line line = new Line(new PointF(0, 0), new PointF(10, 5));
+			Assert.True(line == new Line(new PointF(10, 5), new PointF(0, 0)));
+			Assert.False(line == null);
+			Assert.True((Line)null == null);
 		}
 
 		[Fact]

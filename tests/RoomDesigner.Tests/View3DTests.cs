@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using AnalyticGeo;
+using CsGL.OpenGL;
 using openGLDrawing;
 using RoomAndRoomItems;
 using Xunit;
@@ -26,6 +28,10 @@ namespace RoomDesigner.Tests
 			ui.Drag(320, 20, 400, 20);
 			ui.Menu("mItemColumnRound");
 			ui.Drag(60, 150, 100, 190);
+			// stairs lower than one step
+			ui.Menu("mItemStairsRect");
+			ui.Drag(360, 310, 410, 360);
+			ui.Form.txtProp3.Text = "10";
 			FurnitureTests.AddFurniture(ui, "Coffee Table", "Double Bed", "Wardrobe", "Round Table", "Chair");
 			FurnitureTests.Place(ui, 0, 30, 220);
 			FurnitureTests.Place(ui, 1, 260, 100);
@@ -47,6 +53,9 @@ namespace RoomDesigner.Tests
 			timer.Start();
 			ui.Menu("mnuView3D");
 		}
+
+		[DllImport("libGL.so.1")]
+		static extern void glGetFloatv(uint name, float[] values);
 
 		static void Key(GLCanvas canvas, Keys key)
 		{
@@ -71,6 +80,13 @@ namespace RoomDesigner.Tests
 						Assert.False(canvas.view.finished);
 						Assert.NotEqual(0u, canvas.view.texture[18]);
 
+						// the coffee table moves back all that it moved to draw its teapot and cups
+						OpenGL.glLoadIdentity();
+						((RoomItem)ui.Furniture[0]).Draw3D();
+						float[] matrix = new float[16];
+						glGetFloatv(0x0BA6, matrix);	// GL_MODELVIEW_MATRIX
+						Assert.Equal(0f, matrix[13], 4);
+
 						// ahead lies the wall at 177 cm, which is kept 40 cm away
 						for (int i = 0; i < 20; i++)
 							Key(canvas, Keys.Up);
@@ -91,7 +107,7 @@ namespace RoomDesigner.Tests
 				// the designer goes on working
 				ui.Tool("tbarWall");
 				ui.Drag(300, 340, 350, 340);
-				Assert.Equal(9, ui.Blocks.Count);
+				Assert.Equal(10, ui.Blocks.Count);
 			}
 		}
 

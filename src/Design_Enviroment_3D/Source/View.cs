@@ -132,6 +132,9 @@ namespace openGLDrawing {
 			{
 				System.Windows.Forms.MessageBox.Show("Could not load image file.  Please make sure that images is a subfolder from where the application is running.", "Error", MessageBoxButtons.OK);
 				this.finished = true;
+				foreach(Bitmap image in images)
+					if(image != null)
+						image.Dispose();
 			}
             GL.glGenTextures(numOfImages, this.texture);  
 			for (int i = 0; i < numOfImages; i++)

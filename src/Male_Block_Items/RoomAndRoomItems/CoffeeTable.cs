@@ -36,6 +36,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(p, Corners[2].X - 3, Corners[2].Y - 3, 6, 6);
                 g.DrawRectangle(p, Corners[3].X - 3, Corners[3].Y - 3, 6, 6);
             }
+            b.Dispose();
+            p.Dispose();
         }
 
         protected override void __Draw3D()
@@ -131,7 +133,7 @@ namespace RoomAndRoomItems
             OpenGL.glRotatef(90f, 1, 0, 0);
             GLU.gluCylinder(parent.glc.view.quadratic, 0.025, 0.01, 0.035, 32, 32);
             OpenGL.glRotatef(-90f, 1, 0, 0);
-            OpenGL.glTranslatef((float)-x11, (float)-y, (float)-z11);
+            OpenGL.glTranslatef((float)-x11, (float)-y * 1.14f, (float)-z11);
         }
     }
 }

@@ -38,6 +38,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(p, Corners[2].X - 3, Corners[2].Y - 3, 6, 6);
                 g.DrawRectangle(p, Corners[3].X - 3, Corners[3].Y - 3, 6, 6);
             }
+            b.Dispose();
+            p.Dispose();
         }
 
         protected override void __Draw3D()

@@ -34,6 +34,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(p, r[2].X - 3, r[2].Y - 3, 6, 6);
                 g.DrawRectangle(p, r[3].X - 3, r[3].Y - 3, 6, 6);
             }
+            sb.Dispose();
+            p.Dispose();
         }
 
         protected override void __Draw3D()

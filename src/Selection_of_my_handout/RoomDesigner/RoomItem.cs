@@ -169,6 +169,7 @@ namespace RoomAndRoomItems
 			dest.d = this.d;
 			dest.h = this.h;
 			dest.a = this.a;
+			dest.color = this.color;
 			dest.selected = false;
 			dest.refresh = false;
 			dest.draw = false;

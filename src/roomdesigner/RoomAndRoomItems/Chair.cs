@@ -45,6 +45,9 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(Pen, P[2].X - 3, P[2].Y - 3, 6, 6);
                 g.DrawRectangle(Pen, P[3].X - 3, P[3].Y - 3, 6, 6);
             }
+            HB.Dispose();
+            HB2.Dispose();
+            Pen.Dispose();
         }
 
         protected override void __Draw3D()

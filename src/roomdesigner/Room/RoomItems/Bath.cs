@@ -35,6 +35,8 @@ namespace RoomAndRoomItems
                 g.DrawRectangle(Pen, pts[3].X - 3, pts[3].Y - 3, 6, 6);
             }
 
+            Brush.Dispose();
+            Pen.Dispose();
         }
         protected override void __Draw3D()
         {

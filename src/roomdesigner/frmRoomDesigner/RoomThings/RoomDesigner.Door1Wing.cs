@@ -23,7 +23,7 @@ namespace RoomAndRoomItems
 		protected override void CopyTo(RoomItem dest)
 		{
 			base.CopyTo(dest);
-			if (dest.GetType().IsSubclassOf(typeof(Door1Wing)))
+			if (dest is Door1Wing)
 			{
 				((Door1Wing)dest).HingeFromP1 = this.HingeFromP1;
 			}
@@ -76,11 +76,13 @@ namespace RoomAndRoomItems
 				g.FillRectangle(Brushes.Black, this.P1.X - 3, this.P1.Y - 3, 7, 7);
 				g.FillRectangle(Brushes.Black, this.P2.X - 3, this.P2.Y - 3, 7, 7);
 				g.DrawRectangle(pen, point.X - 3, point.Y - 3, 6, 6);
+				pen.Dispose();
 				return;
 			}
 			g.DrawRectangle(pen, this.P1.X - 3, this.P1.Y - 3, 6, 6);
 			g.DrawRectangle(pen, this.P2.X - 3, this.P2.Y - 3, 6, 6);
 			g.DrawRectangle(pen, point.X - 3, point.Y - 3, 6, 6);
+			pen.Dispose();
 		}
 
 		protected override void __Draw3D()

@@ -28,12 +28,14 @@ namespace RoomAndRoomItems
 				g.FillRectangle(Brushes.Black, this.P2.X - 3, this.P2.Y - 3, 7, 7);
 				g.DrawRectangle(pen, this.P4.X - 3, this.P4.Y - 3, 6, 6);
 				g.DrawRectangle(pen, this.P3.X - 3, this.P3.Y - 3, 6, 6);
+				pen.Dispose();
 				return;
 			}
 			g.DrawRectangle(pen, this.P1.X - 3, this.P1.Y - 3, 6, 6);
 			g.DrawRectangle(pen, this.P2.X - 3, this.P2.Y - 3, 6, 6);
 			g.DrawRectangle(pen, this.P4.X - 3, this.P4.Y - 3, 6, 6);
 			g.DrawRectangle(pen, this.P3.X - 3, this.P3.Y - 3, 6, 6);
+			pen.Dispose();
 		}
 
 		protected override void __Draw3D()

@@ -21,10 +21,12 @@ namespace RoomAndRoomItems
 			{
 				g.FillRectangle(Brushes.Black, this.P1.X - 3, this.P1.Y - 3, 7, 7);
 				g.FillRectangle(Brushes.Black, this.P2.X - 3, this.P2.Y - 3, 7, 7);
+				pen.Dispose();
 				return;
 			}
 			g.DrawRectangle(pen, this.P1.X - 3, this.P1.Y - 3, 6, 6);
 			g.DrawRectangle(pen, this.P2.X - 3, this.P2.Y - 3, 6, 6);
+			pen.Dispose();
 		}
 
 		protected override void __Draw3D()

@@ -20,7 +20,7 @@ namespace RoomAndRoomItems
 		protected override void CopyTo(RoomItem dest)
 		{
 			base.CopyTo(dest);
-			if (dest.GetType().IsSubclassOf(typeof(Window1Wing)))
+			if (dest is Window1Wing)
 			{
 				((Window1Wing)dest).HingeFromP1 = this.HingeFromP1;
 			}
@@ -73,11 +73,13 @@ namespace RoomAndRoomItems
 				g.FillRectangle(Brushes.Black, this.P1.X - 3, this.P1.Y - 3, 7, 7);
 				g.FillRectangle(Brushes.Black, this.P2.X - 3, this.P2.Y - 3, 7, 7);
 				g.DrawRectangle(pen, point.X - 3, point.Y - 3, 6, 6);
+				pen.Dispose();
 				return;
 			}
 			g.DrawRectangle(pen, this.P1.X - 3, this.P1.Y - 3, 6, 6);
 			g.DrawRectangle(pen, this.P2.X - 3, this.P2.Y - 3, 6, 6);
 			g.DrawRectangle(pen, point.X - 3, point.Y - 3, 6, 6);
+			pen.Dispose();
 		}
 
 		protected override void __Draw3D()

@@ -42,6 +42,8 @@ namespace RoomAndRoomItems
 				g.DrawRectangle(pen, points[2].X - 3, points[2].Y - 3, 6, 6);
 				g.DrawRectangle(pen, points[3].X - 3, points[3].Y - 3, 6, 6);
 			}
+			brush.Dispose();
+			pen.Dispose();
 		}
 
 		protected override void __Draw3D()
