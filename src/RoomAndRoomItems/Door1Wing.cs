@@ -31,20 +31,19 @@ namespace RoomAndRoomItems
 
 		public override string ToString()
 		{
-			string value = base.ToString();
-			return value + "|" + this.HingeFromP1.ToString();
+			return base.ToString() + "|" + this.HingeFromP1.ToString();
 		}
 
 		protected override bool FromString(string itemData)
 		{
-			int num = itemData.LastIndexOf("|");
-			if (!base.FromString(itemData.Substring(0, num)))
+			int idx = itemData.LastIndexOf("|");
+			if (!base.FromString(itemData.Substring(0, idx)))
 			{
 				return false;
 			}
 			try
 			{
-				this.HingeFromP1 = Convert.ToBoolean(itemData.Substring(num + 1));
+				this.HingeFromP1 = Convert.ToBoolean(itemData.Substring(idx + 1));
 			}
 			catch
 			{
@@ -87,34 +86,34 @@ namespace RoomAndRoomItems
 
 		protected override void __Draw3D()
 		{
-			double num = (double)(this.P1.X - 222) / 200.0;
-			double num2 = (double)(this.P1.Y - 197) / 200.0;
-			double num3 = (double)(this.P2.X - 222) / 200.0;
-			double num4 = (double)(this.P2.Y - 197) / 200.0;
-			double num5 = (double)this.height / 200.0;
-			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[2]);
+			double x1 = (this.P1.X - 222) / 200.0;
+			double y1 = (this.P1.Y - 197) / 200.0;
+			double x2 = (this.P2.X - 222) / 200.0;
+			double y2 = (this.P2.Y - 197) / 200.0;
+			double h = this.height / 200.0;
+			CsGL.OpenGL.OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[2]);
 			CsGL.OpenGL.OpenGL.glColor3f(this.Color.R / 255f, this.Color.G / 255f, this.Color.B / 255f);
-			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glBegin(OpenGL.GL_POLYGON);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, 0f, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, 0f, (float)y1);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, 0f, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, 0f, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, (float)h, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, (float)h, (float)y1);
 			CsGL.OpenGL.OpenGL.glEnd();
-			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[0]);
+			CsGL.OpenGL.OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[0]);
 			CsGL.OpenGL.OpenGL.glColor3f(1f, 1f, 1f);
-			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glBegin(OpenGL.GL_POLYGON);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, (float)h, (float)y1);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, (float)h, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)RoomItem.parent.Height / 200f, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, RoomItem.parent.Height / 200f, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)RoomItem.parent.Height / 200f, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, RoomItem.parent.Height / 200f, (float)y1);
 			CsGL.OpenGL.OpenGL.glEnd();
 		}
 
@@ -127,20 +126,20 @@ namespace RoomAndRoomItems
 
 		public override bool Contains(System.Drawing.PointF point, double closeness)
 		{
-			double num = new Line(this.P1, this.P2).Distance(point);
-			double num2 = new Line(this.P3, this.P4).Distance(point);
-			double num3 = new Line(this.P1, this.P4).Distance(point);
-			double num4 = new Line(this.P2, this.P3).Distance(point);
-			double num5 = (double)this.width;
-			return num + num2 <= Math.Abs(num5) + 2.0 * closeness
-				&& num3 + num4 <= Math.Abs(num5) + 2.0 * closeness;
+			double distance1 = new Line(this.P1, this.P2).Distance(point);
+			double distance2 = new Line(this.P3, this.P4).Distance(point);
+			double distance3 = new Line(this.P1, this.P4).Distance(point);
+			double distance4 = new Line(this.P2, this.P3).Distance(point);
+			double w = this.width;
+			return distance1 + distance2 <= Math.Abs(w) + 2.0 * closeness
+				&& distance3 + distance4 <= Math.Abs(w) + 2.0 * closeness;
 		}
 
 		protected override System.Drawing.Point P3
 		{
 			get
 			{
-				return new Line(this.P2, (double)this.width, this.Angle + 90).P2;
+				return new Line(this.P2, this.width, this.Angle + 90).P2;
 			}
 		}
 
@@ -148,7 +147,7 @@ namespace RoomAndRoomItems
 		{
 			get
 			{
-				return new Line(this.P1, (double)this.width, this.Angle + 90).P2;
+				return new Line(this.P1, this.width, this.Angle + 90).P2;
 			}
 		}
 
@@ -156,9 +155,9 @@ namespace RoomAndRoomItems
 		{
 			get
 			{
-				Line line = new Line(this.P1, (double)this.width, this.Angle);
-				Line line2 = new Line(line.PrecisionP2, (double)this.width, this.Angle + 90);
-				Line line3 = new Line(this.P1, (double)this.width, this.Angle + 90);
+				Line line = new Line(this.P1, this.width, this.Angle);
+				Line line2 = new Line(line.PrecisionP2, this.width, this.Angle + 90);
+				Line line3 = new Line(this.P1, this.width, this.Angle + 90);
 				return new Line[]
 				{
 					line,
@@ -173,9 +172,9 @@ namespace RoomAndRoomItems
 		{
 			get
 			{
-				Line line = new Line(this.P1, (double)this.width, this.Angle);
-				Line line2 = new Line(line.PrecisionP2, (double)this.width, this.Angle + 90);
-				Line line3 = new Line(this.P1, (double)this.width, this.Angle + 90);
+				Line line = new Line(this.P1, this.width, this.Angle);
+				Line line2 = new Line(line.PrecisionP2, this.width, this.Angle + 90);
+				Line line3 = new Line(this.P1, this.width, this.Angle + 90);
 				return new PointF[]
 				{
 					this.P1,

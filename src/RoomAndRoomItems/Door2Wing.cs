@@ -40,54 +40,54 @@ namespace RoomAndRoomItems
 
 		protected override void __Draw3D()
 		{
-			double num = (double)(this.P1.X - 222) / 200.0;
-			double num2 = (double)(this.P1.Y - 197) / 200.0;
-			double num3 = (double)(this.P2.X - 222) / 200.0;
-			double num4 = (double)(this.P2.Y - 197) / 200.0;
-			double num5 = (double)this.height / 200.0;
-			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[3]);
+			double x1 = (this.P1.X - 222) / 200.0;
+			double y1 = (this.P1.Y - 197) / 200.0;
+			double x2 = (this.P2.X - 222) / 200.0;
+			double y2 = (this.P2.Y - 197) / 200.0;
+			double h = this.height / 200.0;
+			CsGL.OpenGL.OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[3]);
 			CsGL.OpenGL.OpenGL.glColor3f(this.Color.R / 255f, this.Color.G / 255f, this.Color.B / 255f);
-			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glBegin(OpenGL.GL_POLYGON);
 			CsGL.OpenGL.OpenGL.glNormal3f(0f, 0f, 1f);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, 0f, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, 0f, (float)y1);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, 0f, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, 0f, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, (float)h, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, (float)h, (float)y1);
 			CsGL.OpenGL.OpenGL.glEnd();
-			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[0]);
+			CsGL.OpenGL.OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[0]);
 			CsGL.OpenGL.OpenGL.glColor3f(1f, 1f, 1f);
-			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glBegin(OpenGL.GL_POLYGON);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, (float)h, (float)y1);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, (float)h, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)RoomItem.parent.Height / 200f, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, RoomItem.parent.Height / 200f, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)RoomItem.parent.Height / 200f, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, RoomItem.parent.Height / 200f, (float)y1);
 			CsGL.OpenGL.OpenGL.glEnd();
 		}
 
 		public override bool Contains(System.Drawing.PointF point, double closeness)
 		{
-			double num = new Line(this.P1, this.P2).Distance(point);
-			double num2 = new Line(this.P3, this.P4).Distance(point);
-			double num3 = new Line(this.P1, this.P4).Distance(point);
-			double num4 = new Line(this.P2, this.P3).Distance(point);
-			double num5 = (double)this.width;
-			return num + num2 <= Math.Abs(num5 / 2.0) + 2.0 * closeness
-				&& num3 + num4 <= Math.Abs(num5) + 2.0 * closeness;
+			double distance1 = new Line(this.P1, this.P2).Distance(point);
+			double distance2 = new Line(this.P3, this.P4).Distance(point);
+			double distance3 = new Line(this.P1, this.P4).Distance(point);
+			double distance4 = new Line(this.P2, this.P3).Distance(point);
+			double w = this.width;
+			return distance1 + distance2 <= Math.Abs(w / 2.0) + 2.0 * closeness
+				&& distance3 + distance4 <= Math.Abs(w) + 2.0 * closeness;
 		}
 
 		protected override System.Drawing.Point P3
 		{
 			get
 			{
-				return new Line(this.P2, (double)(this.width / 2), this.Angle + 90).P2;
+				return new Line(this.P2, this.width / 2, this.Angle + 90).P2;
 			}
 		}
 
@@ -95,7 +95,7 @@ namespace RoomAndRoomItems
 		{
 			get
 			{
-				return new Line(this.P1, (double)(this.width / 2), this.Angle + 90).P2;
+				return new Line(this.P1, this.width / 2, this.Angle + 90).P2;
 			}
 		}
 
@@ -103,9 +103,9 @@ namespace RoomAndRoomItems
 		{
 			get
 			{
-				Line line = new Line(this.P1, (double)this.width, this.Angle);
-				Line line2 = new Line(line.PrecisionP2, (double)(this.width / 2), this.Angle + 90);
-				Line line3 = new Line(this.P1, (double)(this.width / 2), this.Angle + 90);
+				Line line = new Line(this.P1, this.width, this.Angle);
+				Line line2 = new Line(line.PrecisionP2, this.width / 2, this.Angle + 90);
+				Line line3 = new Line(this.P1, this.width / 2, this.Angle + 90);
 				return new Line[]
 				{
 					line,
@@ -120,9 +120,9 @@ namespace RoomAndRoomItems
 		{
 			get
 			{
-				Line line = new Line(this.P1, (double)this.width, this.Angle);
-				Line line2 = new Line(line.PrecisionP2, (double)(this.width / 2), this.Angle + 90);
-				Line line3 = new Line(this.P1, (double)(this.width / 2), this.Angle + 90);
+				Line line = new Line(this.P1, this.width, this.Angle);
+				Line line2 = new Line(line.PrecisionP2, this.width / 2, this.Angle + 90);
+				Line line3 = new Line(this.P1, this.width / 2, this.Angle + 90);
 				return new PointF[]
 				{
 					this.P1,

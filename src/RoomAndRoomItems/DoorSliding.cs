@@ -31,34 +31,34 @@ namespace RoomAndRoomItems
 
 		protected override void __Draw3D()
 		{
-			double num = (double)(this.P1.X - 222) / 200.0;
-			double num2 = (double)(this.P1.Y - 197) / 200.0;
-			double num3 = (double)(this.P2.X - 222) / 200.0;
-			double num4 = (double)(this.P2.Y - 197) / 200.0;
-			double num5 = (double)this.height / 200.0;
-			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[2]);
+			double x1 = (this.P1.X - 222) / 200.0;
+			double y1 = (this.P1.Y - 197) / 200.0;
+			double x2 = (this.P2.X - 222) / 200.0;
+			double y2 = (this.P2.Y - 197) / 200.0;
+			double h = this.height / 200.0;
+			CsGL.OpenGL.OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[2]);
 			CsGL.OpenGL.OpenGL.glColor3f(this.Color.R / 255f, this.Color.G / 255f, this.Color.B / 255f);
-			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glBegin(OpenGL.GL_POLYGON);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, 0f, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, 0f, (float)y1);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, 0f, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, 0f, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, (float)h, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, (float)h, (float)y1);
 			CsGL.OpenGL.OpenGL.glEnd();
-			CsGL.OpenGL.OpenGL.glBindTexture(3553u, RoomItem.parent.glc.view.texture[0]);
+			CsGL.OpenGL.OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[0]);
 			CsGL.OpenGL.OpenGL.glColor3f(1f, 1f, 1f);
-			CsGL.OpenGL.OpenGL.glBegin(9u);
+			CsGL.OpenGL.OpenGL.glBegin(OpenGL.GL_POLYGON);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)num5, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, (float)h, (float)y1);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 0f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)num5, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, (float)h, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(1f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num3, (float)RoomItem.parent.Height / 200f, (float)num4);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x2, RoomItem.parent.Height / 200f, (float)y2);
 			CsGL.OpenGL.OpenGL.glTexCoord2f(0f, 1f);
-			CsGL.OpenGL.OpenGL.glVertex3f((float)num, (float)RoomItem.parent.Height / 200f, (float)num2);
+			CsGL.OpenGL.OpenGL.glVertex3f((float)x1, RoomItem.parent.Height / 200f, (float)y1);
 			CsGL.OpenGL.OpenGL.glEnd();
 		}
 

@@ -30,20 +30,19 @@ namespace RoomAndRoomItems
 
 		public override string ToString()
 		{
-			string value = base.ToString();
-			return value + "|" + this.distanceFromFloor.ToString();
+			return base.ToString() + "|" + this.distanceFromFloor.ToString();
 		}
 
 		protected override bool FromString(string itemData)
 		{
-			int num = itemData.LastIndexOf("|");
-			if (!base.FromString(itemData.Substring(0, num)))
+			int idx = itemData.LastIndexOf("|");
+			if (!base.FromString(itemData.Substring(0, idx)))
 			{
 				return false;
 			}
 			try
 			{
-				this.distanceFromFloor = Convert.ToInt32(itemData.Substring(num + 1));
+				this.distanceFromFloor = Convert.ToInt32(itemData.Substring(idx + 1));
 			}
 			catch
 			{
@@ -71,7 +70,7 @@ namespace RoomAndRoomItems
 			RoomItem.parent.txtProp3.Text = (string)RoomItem.parent.txtProp3.Tag;
 			RoomItem.parent.txtProp4.Tag = this.Angle.ToString();
 			RoomItem.parent.txtProp4.Text = (string)RoomItem.parent.txtProp4.Tag;
-			RoomItem.parent.WriteItemDetails(RoomItem.ClassNameToText(base.GetType().ToString()) + ", P1:" + this.P1.ToString() + " P2:" + this.P2.ToString());
+			RoomItem.parent.WriteItemDetails(RoomItem.ClassNameToText(this.GetType().ToString()) + ", P1:" + this.P1.ToString() + " P2:" + this.P2.ToString());
 		}
 
 		public override void UpdateProperties(bool updateTags)
