@@ -11,9 +11,6 @@ namespace RoomAndRoomItems
 {
 	public partial class Room
 	{
-		// OpenGL primitive used for the floor and the ceiling
-		private const uint GL_POLYGON = 0x0009;
-
 		// index of the selected building block, -1 if none
 		private int selectedBuildingBlock;
 		// index of the selected furniture item, -1 if none
@@ -499,7 +496,7 @@ namespace RoomAndRoomItems
 		{
 			// floor
 			OpenGL.glColor3f(1f, 0f, 0f);
-			OpenGL.glBegin(GL_POLYGON);
+			OpenGL.glBegin(OpenGL.GL_POLYGON);
 			OpenGL.glTexCoord2f(0f, 0f);
 			OpenGL.glVertex3f(-5f, 0f, 5f);
 			OpenGL.glTexCoord2f(1f, 0f);
@@ -513,7 +510,7 @@ namespace RoomAndRoomItems
 			// ceiling
 			double ceiling = Height / 200d;
 			OpenGL.glColor3f(1f, 1f, 1f);
-			OpenGL.glBegin(GL_POLYGON);
+			OpenGL.glBegin(OpenGL.GL_POLYGON);
 			OpenGL.glTexCoord2f(0f, 0f);
 			OpenGL.glVertex3f(-5f, (float)ceiling, 5f);
 			OpenGL.glTexCoord2f(1f, 0f);

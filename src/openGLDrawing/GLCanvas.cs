@@ -1,5 +1,4 @@
 using CsGL.OpenGL;
-using SimpleGraphics;
 using System.Windows.Forms;
 using RoomAndRoomItems;
 using System.Drawing;
@@ -14,7 +13,7 @@ namespace openGLDrawing {
             this.Name = "GLCanvas";
 			this.Text = "Your room in 3D :  Use Page Up, Page Down and the arrow keys to walk in the room.";
 			view = new View(room_in);
-			((System.Windows.Forms.Control)(this.view)).Parent = this;
+			this.view.Parent = this;
 			this.view.Dock = System.Windows.Forms.DockStyle.Fill;
 			Show();
 		}

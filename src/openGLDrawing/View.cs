@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using CsGL.OpenGL;
-using SimpleGraphics;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -26,7 +25,6 @@ namespace openGLDrawing {
 			Disposed+= new EventHandler(View_Disposed);
 			this.position = new Vector3D();
 			this.direction = new Vector3D();
-            Point3D roomCenter = room_in.RoomCenter;
 			this.position.X = 0;
 			this.position.Y = 0;
 			this.position.Z = 0;
