@@ -147,8 +147,8 @@ namespace Patterns
 			if(isApplicable && Selection < maxSelection)
 			{
 				retInfo.Applied = true;
-				ArrayList arr = new ArrayList();
-				ArrayList iarr = new ArrayList();
+				ArrayList placedItems = new ArrayList();
+				ArrayList insertedSpaces = new ArrayList();
 				ComputeSelectedItems();
 				Selection++;
 				//first scan all the nodes and check if all the nodes are empty or fixed
@@ -158,8 +158,8 @@ namespace Patterns
 				{
 					for(int j = 0; isEmpty && j < nodes[i].Length; j++)
 					{
-						PatternNode current = (PatternNode)nodes[i][j];
-						if(!current.isEmpty && !((RoomItem)current.Item).Fixed)
+						PatternNode current = nodes[i][j];
+						if(!current.isEmpty && !current.Item.Fixed)
 						{
 							isEmpty = false;
 						}
@@ -177,8 +177,8 @@ namespace Patterns
 				{
 					for(int j = 0; j < nodes[i].Length && isAngleAvail != false; j++)
 					{
-						PatternNode current = (PatternNode)nodes[i][j];
-						if(!current.isEmpty && ((RoomItem)current.Item).Fixed)
+						PatternNode current = nodes[i][j];
+						if(!current.isEmpty && current.Item.Fixed)
 						{
 							if(ang == -1)
 							{
@@ -215,16 +215,16 @@ namespace Patterns
 				{
 					for(int j = 0; j < nodes[i].Length; j++)
 					{
-						PatternNode current = (PatternNode)nodes[i][j];
+						PatternNode current = nodes[i][j];
 						current.PatternAngle = ang;
-						if(!current.isEmpty && !((RoomItem)current.Item).Fixed)
+						if(!current.isEmpty && !current.Item.Fixed)
 						{
 							if(useFirst)
 							{
 								useFirst = false;
 								r = i; c = j;
 							}
-							arr.Add(current.Item);
+							placedItems.Add(current.Item);
 							current.RotateItem();
 						}
 					}
@@ -247,7 +247,7 @@ namespace Patterns
 				{
 					for(int j = 0; j < nodes[i].Length; j++)
 					{
-						PatternNode current = (PatternNode)nodes[i][j];
+						PatternNode current = nodes[i][j];
 						if(current.PatternHeight > height[i])
 						{
 							height[i] = current.PatternHeight;
@@ -320,21 +320,21 @@ namespace Patterns
 							Space iSpace = nodes[i][j].RequiresSpace(height[i],width[j]);
 							if(iSpace != null)
 							{
-								iarr.Add(iSpace);
+								insertedSpaces.Add(iSpace);
 							}
 						}
 						//else empty the contents of both lists
 						else
 						{
-							arr.Clear();
-							iarr.Clear();
+							placedItems.Clear();
+							insertedSpaces.Clear();
 						}
 					}
 				}
 
 				//Convert the lists to arrays
-				retInfo.placedItems = (RoomItem[])arr.ToArray(typeof(RoomItem));
-				retInfo.insertedSpaces = (Space[])iarr.ToArray(typeof(Space));
+				retInfo.placedItems = (RoomItem[])placedItems.ToArray(typeof(RoomItem));
+				retInfo.insertedSpaces = (Space[])insertedSpaces.ToArray(typeof(Space));
 
 				retInfo.SetBoundaryAngles(boundaryAngles);
 
@@ -397,7 +397,7 @@ namespace Patterns
 				ArrayList masterlist = new ArrayList();
 
 				modMaxSelection /= permutations[index];
-				int selection = (int)modSelection / modMaxSelection;
+				int selection = modSelection / modMaxSelection;
 				
 				while(N > 1)
 				{
@@ -431,7 +431,7 @@ namespace Patterns
 				int remaining = optionalCount[index] + compulsoryCount[index] - masterlist.Count;
 				for(int i = 0; i < remaining; i++)
 				{
-					masterlist.Add((i != (int)selection) ? -1 : available[0]);
+					masterlist.Add((i != selection) ? -1 : available[0]);
 				}
 
 
@@ -442,7 +442,7 @@ namespace Patterns
 				{
 					for(int j = 0; j < nodes[i].Length; j++)
 					{
-						PatternNode current = (PatternNode)nodes[i][j];
+						PatternNode current = nodes[i][j];
 						if(current.Type == curType && current.Compulsory)
 						{
 							int index2 = (int)masterlist[N++];
@@ -455,7 +455,7 @@ namespace Patterns
 				{
 					for(int j = 0; j < nodes[i].Length; j++)
 					{
-						PatternNode current = (PatternNode)nodes[i][j];
+						PatternNode current = nodes[i][j];
 						if(current.Type == curType && !current.Compulsory)
 						{
 							int index2 = (int)masterlist[N++];
@@ -750,7 +750,7 @@ namespace Patterns
 				}
 				if(index < placedItems.Length + insertedSpaces.Length)
 				{
-					return (RoomItem) insertedSpaces[index-placedItems.Length];
+					return insertedSpaces[index-placedItems.Length];
 				}
 				return null;
 			}
@@ -909,7 +909,7 @@ namespace Patterns
 				this.item = null;
 				this.itemType = null;
 				this.compulsory = false;
-				this.topleft = this.actual = (PointF)Point.Empty;
+				this.topleft = this.actual = Point.Empty;
 				this.relAng = this.right = this.left = this.top = this.bottom = 0;
 				this.emptyWidth = this.emptyHeight = 0;
 				this.alignment = C;
@@ -918,7 +918,7 @@ namespace Patterns
 				Point gTL, Point iTL)
 			{
 				this.item = null;
-				this.topleft = this.actual = (PointF)Point.Empty;
+				this.topleft = this.actual = Point.Empty;
 
 				//If Empty node
 				if(i == null)
@@ -1027,7 +1027,7 @@ namespace Patterns
 			public bool FromString(string patternData)
 			{
 				this.item = null;
-				this.topleft = this.actual = (PointF)Point.Empty;
+				this.topleft = this.actual = Point.Empty;
 				string[] ln = patternData.Split(',');
 				if(ln.Length == 1 && ln[0] == "RoomAndRoomItems.None")
 				{
@@ -1239,7 +1239,6 @@ namespace Patterns
 					Trigonometry.SetAngle(90 - relAng % 90);
 					Line l = new Line(p[side],p[nSide]);
 					double xDiff = l.Length * Trigonometry.Cos;
-					int w = this.PatternWidth, h = this.PatternHeight;
 					Trigonometry.SetAngle(patAng);
 					PointF newTL = new PointF();
 					newTL.X = (float)(actual.X + xDiff * Trigonometry.Cos);
@@ -1316,7 +1315,7 @@ namespace Patterns
 			{
 				get
 				{
-					return (PointF)this.topleft;
+					return this.topleft;
 				}
 			}
 			public int PatternAngle
@@ -1397,33 +1396,33 @@ namespace Patterns
 					case T:
 						switch(horizontal)
 						{
-							case L: this.alignment = 0; 
+							case L: this.alignment = TL; 
 								break;
-							case C: this.alignment = 1;
+							case C: this.alignment = T;
 								break;
-							case R: this.alignment = 2;
+							case R: this.alignment = TR;
 								break;
 						}
 						break;
 					case C:
 						switch(horizontal)
 						{
-							case L: this.alignment = 3; 
+							case L: this.alignment = L; 
 								break;
-							case C: this.alignment = 4;
+							case C: this.alignment = C;
 								break;
-							case R: this.alignment = 5;
+							case R: this.alignment = R;
 								break;
 						}
 						break;
 					case B:
 						switch(horizontal)
 						{
-							case L: this.alignment = 6; 
+							case L: this.alignment = BL; 
 								break;
-							case C: this.alignment = 7;
+							case C: this.alignment = B;
 								break;
-							case R: this.alignment = 8;
+							case R: this.alignment = BR;
 								break;
 						}
 						break;
