@@ -204,8 +204,8 @@ namespace RoomAndRoomItems
 					statusBar.Refresh();
 
 					// load patterns from user file
-					Patterns.Pattern[] userPredPatterns = Patterns.Pattern.LoadPatterns(Path.Combine(Application.StartupPath, "UserPatterns.txt"));
-					if (userPredPatterns == null)
+					Patterns.Pattern[] userPatterns = Patterns.Pattern.LoadPatterns(Path.Combine(Application.StartupPath, "UserPatterns.txt"));
+					if (userPatterns == null)
 						throw new Exception("User design patterns file inaccesible or corrupt.");
 
 					// load patterns from default file
@@ -220,10 +220,10 @@ namespace RoomAndRoomItems
 						defaultPatterns = new Patterns.Pattern[] {};
 
 					// combine 
-					patterns = new Patterns.Pattern[defaultPatterns.Length + userPredPatterns.Length];
-					for (int i = 0; i < userPredPatterns.Length; i++)
-						patterns[i] = userPredPatterns[i];
-					int index = userPredPatterns.Length;
+					patterns = new Patterns.Pattern[defaultPatterns.Length + userPatterns.Length];
+					for (int i = 0; i < userPatterns.Length; i++)
+						patterns[i] = userPatterns[i];
+					int index = userPatterns.Length;
 					for (int i = 0; i < defaultPatterns.Length; i++)
 					{
 						patterns[index] = defaultPatterns[i];
@@ -1230,8 +1230,7 @@ namespace RoomAndRoomItems
 				double[][] availBoundaryLength = new double[boundingLines.Length][];
 				PointF[][] availBoundaryStart = new PointF[boundingLines.Length][];
 
-				int item;
-				item = 0;
+				int rotateAngle = 0;
 				for (i = 0; i < boundingLines.Length; i++)
 				{
 					// go through each boundary in cw order 
@@ -1247,7 +1246,7 @@ namespace RoomAndRoomItems
 					double size = 0;
                     for (double j = 0; j < boundingLines[i].Length; j++)
                     {
-                        item = match.RotateItems(startingPoint, item);
+                        rotateAngle = match.RotateItems(startingPoint, rotateAngle);
 
 						bool placement = PlacementValid(match, appliedPatterns);
 
@@ -1585,10 +1584,10 @@ namespace RoomAndRoomItems
 				}
 
 				// get rid of equivilant placements
-				ArrayList p11 = new ArrayList();
-				ArrayList a11 = new ArrayList();
-				ArrayList p21 = new ArrayList();
-				ArrayList a21 = new ArrayList();
+				ArrayList positions1 = new ArrayList();
+				ArrayList angles1 = new ArrayList();
+				ArrayList positions2 = new ArrayList();
+				ArrayList angles2 = new ArrayList();
 				for (int i = 0; i < placementsList.Count; i++)
 				{
 					// count up to n and continuously down to 0
@@ -1603,37 +1602,37 @@ namespace RoomAndRoomItems
 						bool equiv = true;
 						for (int k = 0; equiv && k < maxID; k++)
 						{
-							p11.Clear();
-							a11.Clear();
-							p21.Clear();
-							a21.Clear();
+							positions1.Clear();
+							angles1.Clear();
+							positions2.Clear();
+							angles2.Clear();
 
 							for (int l = 0; l < items.Count; l++)
 							{
 								if (placements1[l].Fixed && placements1[l].itemID == k)
 								{
-									p11.Add(placements1[l].Position);
-									a11.Add(placements1[l].Angle);
+									positions1.Add(placements1[l].Position);
+									angles1.Add(placements1[l].Angle);
 								}
 
 								if (placements2[l].Fixed && placements2[l].itemID == k)
 								{
-									p21.Add(placements2[l].Position);
-									a21.Add(placements2[l].Angle);
+									positions2.Add(placements2[l].Position);
+									angles2.Add(placements2[l].Angle);
 								}
 							}
 
 							// if we find a corresponding point count, and have points to compare
-							if (p11.Count == p21.Count)
+							if (positions1.Count == positions2.Count)
 							{
 								bool everyPlacement =  true;
-								for (int l = 0; everyPlacement && l < p11.Count; l++)
+								for (int l = 0; everyPlacement && l < positions1.Count; l++)
 								{
 									bool foundPoint = false;
-									for (int m = 0; !foundPoint && m < p21.Count; m++)
+									for (int m = 0; !foundPoint && m < positions2.Count; m++)
 									{
-										if ((Point)p21[m] == (Point)p11[l])
-											foundPoint |= (int)a21[m] == (int)a11[l];
+										if ((Point)positions2[m] == (Point)positions1[l])
+											foundPoint |= (int)angles2[m] == (int)angles1[l];
 									}
 									everyPlacement &= foundPoint;
 								}
@@ -1660,7 +1659,7 @@ namespace RoomAndRoomItems
 				placementIndex = 0;
 			}
 
-			private int MatchBoundaries(Patterns.Pattern.ReturnInfo data, bool[] matchFound, int initialBoundary, int undo)
+			private int MatchBoundaries(Patterns.Pattern.ReturnInfo data, bool[] matchFound, int initialBoundary, int firstAttempt)
 			{
 				// index into boundingLines
 				int attempt;
@@ -1669,42 +1668,42 @@ namespace RoomAndRoomItems
 				// since my angles go from east(S) to north(E) we SUBTRACT the pattern angle from
 				// the boundary angle to get the correct final rotation angle
 				data.angle = -1;
-				attempt = undo;
+				attempt = firstAttempt;
 					
 				// index int boundaryAngles
-				int consists = initialBoundary;
+				int side = initialBoundary;
 							
 				// the last boundary matches if mod 4 (outcount) reached
-				for (int j = 0; j < 4 && undo < boundingLines.Length; j++)
+				for (int j = 0; j < 4 && firstAttempt < boundingLines.Length; j++)
 				{
 					// mark whether or not this boundary is matched
-					matchFound[consists] = false;
+					matchFound[side] = false;
 
 					// if this boundary in dataInfo is insignificant
 					// or doesn't exist
-					if (data.boundaryAngles[consists] != -1)
+					if (data.boundaryAngles[side] != -1)
 					{
 						// the current boundary angle
 						int currAngle = Convert.ToInt32(boundingLines[attempt].Angle);
 
 						// should get angle of the boundaryOfData
 						if (data.angle == -1)
-							data.angle = Trigonometry.Standardize(currAngle - data.boundaryAngles[consists]);
+							data.angle = Trigonometry.Standardize(currAngle - data.boundaryAngles[side]);
 
 						// first check if angle is alright
-						bool match = Trigonometry.inRange(currAngle, data.angle + data.boundaryAngles[consists] - 10, data.angle + data.boundaryAngles[consists] + 10);
+						bool match = Trigonometry.inRange(currAngle, data.angle + data.boundaryAngles[side] - 10, data.angle + data.boundaryAngles[side] + 10);
 						
 
 						// we're checking for both angle offset between counterclockwise boundary
 						//  (up to boundarays angle), and size offset of boundary clockwise before it
 						// both orientations are ulikely to pass the length check
-						if (match && (data.angle - currAngle) == Trigonometry.Standardize(360 - 90 * (consists + 3)))
+						if (match && (data.angle - currAngle) == Trigonometry.Standardize(360 - 90 * (side + 3)))
 						{
 							// match is positive if:
 							//  actual length (x or y component) is greater than the size of the boundary
 							//  only a candidate for previous boundary or a subpattern size casing problem
 							Trigonometry.SetAngle(currAngle - data.angle);
-							switch (consists)
+							switch (side)
 							{
 								case Room.Designer.North:
 								case Room.Designer.South:
@@ -1723,26 +1722,26 @@ namespace RoomAndRoomItems
 						if (match)
 						{
 							attempt = (attempt + 1) % boundingLines.Length;
-							matchFound[consists] = true;
+							matchFound[side] = true;
 						}
 						// no match, reset data and start from next init guess
 						else
 						{
 							// can any boundary match be used initially?
 							// this line would make things infinitely recursive
-							consists = (initialBoundary + 3) % 4;
+							side = (initialBoundary + 3) % 4;
 							// now, set for loop index
 							j = -1;
 							data.angle = -1;
-							undo += 1;
-							attempt = undo;
+							firstAttempt += 1;
+							attempt = firstAttempt;
 						}
 					}
-					consists = (consists + 1) % 4;
+					side = (side + 1) % 4;
 				}
 
 				// have to return +1 since MatchBoundaries() returns after it finds a match
-				return undo + 1;
+				return firstAttempt + 1;
 			}
 
 			private bool PlacementValid(Patterns.Pattern.ReturnInfo data, Stack appliedPatterns)
