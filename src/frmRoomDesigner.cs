@@ -1039,8 +1039,8 @@ namespace RoomDesigner {
         string itemString = (String)e.Data.GetData(typeof(System.String));
 
         // Check the dragged data is valid
-        const string STR = "RoomAndRoomItems.";
-        if(itemString.StartsWith(STR)){
+        const string itemPrefix = "RoomAndRoomItems.";
+        if(itemString.StartsWith(itemPrefix)){
           //Reposition mouse, because it was relative to (0,0) not picRoomPlan
           Point newPoint = picRoomPlan.PointToClient(new Point(e.X, e.Y));
           if(room.DragSelectedItem (newPoint))
@@ -1063,8 +1063,8 @@ namespace RoomDesigner {
         string itemString = (String)e.Data.GetData(typeof(System.String));
 
         //Check the dragged data is valid
-        const string STR = "RoomAndRoomItems.";
-        if(itemString.StartsWith(STR)){
+        const string itemPrefix = "RoomAndRoomItems.";
+        if(itemString.StartsWith(itemPrefix)){
           //Reposition mouse, because it was relative to (0,0) not picRoomPlan
           Point newPoint = picRoomPlan.PointToClient(new Point(e.X, e.Y));
           if(room.DragSelectedItem(newPoint))
@@ -1303,8 +1303,7 @@ namespace RoomDesigner {
       // Check if the user has clicked on the Open button
       if(openFileDialog.ShowDialog() == DialogResult.OK){
         // Load Room
-        Size plan = new Size();
-        plan = room.LoadFromFile(openFileDialog.FileName);
+        Size plan = room.LoadFromFile(openFileDialog.FileName);
         if(plan != Size.Empty){
           picRoomPlan.Size = plan;
           pnlRoomPlan.Refresh();
@@ -1396,8 +1395,8 @@ namespace RoomDesigner {
       try {
         designer.LearnPattern ();
       }
-      catch (Exception un) {
-        MessageBox.Show (this.Owner, un.Message, "Room Designer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+      catch (Exception ex) {
+        MessageBox.Show (this.Owner, ex.Message, "Room Designer", MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
 
@@ -1421,22 +1420,22 @@ namespace RoomDesigner {
         if (designer.NumberOfPlacements >= 1)
           this.Text = "Room Designer - Arrangement " + (designer.CurrentPlacement + 1).ToString () + "/" + designer.NumberOfPlacements.ToString();
         }
-        catch (Exception un) {
-          MessageBox.Show (this.Owner, un.Message, "Room Designer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        catch (Exception ex) {
+          MessageBox.Show (this.Owner, ex.Message, "Room Designer", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 
     private void mnuPreviousArrangement_Click(object sender, System.EventArgs e) {
-      bool noPrevious = designer.PreviousPlacement ();
-      this.mnuPreviousArrangement.Enabled = noPrevious;
+      bool hasPrevious = designer.PreviousPlacement ();
+      this.mnuPreviousArrangement.Enabled = hasPrevious;
       this.mnuNextArrangement.Enabled = true;
       this.Text = "Room Designer - Arrangement " + (designer.CurrentPlacement + 1).ToString () + "/" + designer.NumberOfPlacements.ToString();
       this.RedrawRoomPlan ();
     }
 
     private void mnuNextArrangement_Click(object sender, System.EventArgs e) {
-      bool noNext = designer.NextPlacement ();
-      this.mnuNextArrangement.Enabled = noNext;
+      bool hasNext = designer.NextPlacement ();
+      this.mnuNextArrangement.Enabled = hasNext;
       this.mnuPreviousArrangement.Enabled = true;
       this.Text = "Room Designer - Arrangement " + (designer.CurrentPlacement + 1).ToString () + "/" + designer.NumberOfPlacements.ToString();
       this.RedrawRoomPlan ();

@@ -50,7 +50,7 @@ namespace RoomDesigner
                 RoomAndRoomItems.RoomItem newItem = (RoomAndRoomItems.RoomItem)ci.Invoke(null);
                 if(RoomAndRoomItems.RoomItem.parent.Room.AddFurniture(newItem))
                 {
-                    int imageIndex = getImageIndex(className.ToString());
+                    int imageIndex = getImageIndex(className);
                     string text = RoomAndRoomItems.RoomItem.ClassNameToText(className);
 
                     RoomAndRoomItems.RoomItem.parent.treeSelected.Nodes.Add(

@@ -14,7 +14,7 @@ namespace AnalyticGeo
         public static double SetAngle(int Deg360)
         {
             Deg360 %= 360;
-            double r = (double)(Deg360) * Math.PI / 180;
+            double r = Deg360 * Math.PI / 180;
             sin = Math.Sin(r);
             cos = Math.Cos(r);
             return r;

@@ -486,38 +486,38 @@ namespace RoomAndRoomItems
 		{
 			Line[] boundaries = this.Boundaries;
 			int[] lineIndex = new int[points.Length];
-			for(int num = 0; num<points.Length; num++)
-				lineIndex[num] = -1;
-			for(int num = 0; num<points.Length; num++)
-				for(int num2 = 0; (lineIndex[num] == -1) && (num2<boundaries.Length); num2++)
+			for(int i = 0; i<points.Length; i++)
+				lineIndex[i] = -1;
+			for(int i = 0; i<points.Length; i++)
+				for(int j = 0; (lineIndex[i] == -1) && (j<boundaries.Length); j++)
 				{
-					if(boundaries[num2].PassesThrough(points[num]))
-						lineIndex[num] = num2;
+					if(boundaries[j].PassesThrough(points[i]))
+						lineIndex[i] = j;
 				}
-			for(int num = 0; num<points.Length; num++)
-				if((lineIndex[num] == -1) && this.Contains(points[num], 0.0001))
+			for(int i = 0; i<points.Length; i++)
+				if((lineIndex[i] == -1) && this.Contains(points[i], 0.0001))
 					return true;
 			bool allEqual = true;
-			for(int num = 0; num<points.Length - 1; num++)
+			for(int i = 0; i<points.Length - 1; i++)
 			{
-				if((lineIndex[num] != -1) && (lineIndex[num + 1] != -1) && (lineIndex[num] != lineIndex[num + 1]))
+				if((lineIndex[i] != -1) && (lineIndex[i + 1] != -1) && (lineIndex[i] != lineIndex[i + 1]))
 				{
 					int min1 = -1;
 					int min2 = -1;
-					for(int num3 = lineIndex[num]; num3<boundaries.Length; num3++)
-						if(boundaries[num3].PassesThrough(points[num]))
-							min1 = num3;
-					for(int num3 = lineIndex[num + 1]; num3<boundaries.Length; num3++)
-						if(boundaries[num3].PassesThrough(points[num + 1]))
-							min2 = num3;
-					if((min1!=min2) && (min1 != lineIndex[num + 1]) && (min2 != lineIndex[num]))
+					for(int k = lineIndex[i]; k<boundaries.Length; k++)
+						if(boundaries[k].PassesThrough(points[i]))
+							min1 = k;
+					for(int k = lineIndex[i + 1]; k<boundaries.Length; k++)
+						if(boundaries[k].PassesThrough(points[i + 1]))
+							min2 = k;
+					if((min1!=min2) && (min1 != lineIndex[i + 1]) && (min2 != lineIndex[i]))
 						return true;
 				}
-				allEqual = allEqual && (points[num] == points[num + 1]);
+				allEqual = allEqual && (points[i] == points[i + 1]);
 			}
 			bool allMatched = true;
-			for(int num = 0; allMatched && num<points.Length; num++)
-				allMatched = allMatched && (lineIndex[num] != -1);
+			for(int i = 0; allMatched && i<points.Length; i++)
+				allMatched = allMatched && (lineIndex[i] != -1);
 			if(!allEqual && allMatched)
 				return true;
 			return false;
