@@ -109,9 +109,9 @@ namespace RoomAndRoomItems
 
             OpenGL.glBegin(OpenGL.GL_POLYGON);
             OpenGL.glTexCoord2f(0.0f, 0.0f);
-            OpenGL.glVertex3f((float)x1, (float)0f, (float)y1);
+            OpenGL.glVertex3f((float)x1, 0f, (float)y1);
             OpenGL.glTexCoord2f(1.0f, 0.0f);
-            OpenGL.glVertex3f((float)x2, (float)0f, (float)y2);
+            OpenGL.glVertex3f((float)x2, 0f, (float)y2);
             OpenGL.glTexCoord2f(1.0f, 0.2f);
             OpenGL.glVertex3f((float)x2, (float)h / 5.0f, (float)y2);
             OpenGL.glTexCoord2f(0.0f, 0.2f);

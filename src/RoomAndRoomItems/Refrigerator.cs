@@ -53,7 +53,7 @@ namespace RoomAndRoomItems
             double y3 = (P3.Y - 197) / 200.0;
             double x4 = (P4.X - 222) / 200.0;
             double y4 = (P4.Y - 197) / 200.0;
-            double tHeight = (double)height / 200.0;
+            double tHeight = height / 200.0;
 
             OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[15]);
             OpenGL.glColor3f(Color.R / 255.0f, Color.G / 255.0f, Color.B / 255.0f);

@@ -28,7 +28,7 @@ namespace RoomAndRoomItems
                 new Point((burnerP[0].X + P3.X) / 2, (burnerP[0].Y + P3.Y) / 2),
                 new Point((burnerP[0].X + P4.X) / 2, (burnerP[0].Y + P4.Y) / 2) 
             };
-            float r = width > depth ? (float)depth / 8.0f : (float)width / 8.0f;
+            float r = width > depth ? depth / 8.0f : width / 8.0f;
 
             g.FillPolygon(sbrush, points);
             g.DrawPolygon(pen, points);
@@ -69,7 +69,7 @@ namespace RoomAndRoomItems
             double y4 = (P4.Y - 197) / 200.0;
             double x5 = ((double)C.X - 222) / 200.0;
             double y5 = ((double)C.Y - 197) / 200.0;
-            double tHeight = (double)height / 200.0;
+            double tHeight = height / 200.0;
 
             OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[16]);
             OpenGL.glColor3f(Color.R / 255.0f, Color.G / 255.0f, Color.B / 255.0f);

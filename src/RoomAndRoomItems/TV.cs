@@ -53,7 +53,7 @@ namespace RoomAndRoomItems
             double y3 = (P3.Y - 197) / 200.0;
             double x4 = (P4.X - 222) / 200.0;
             double y4 = (P4.Y - 197) / 200.0;
-            double tHeight = (double)height / 200.0;
+            double tHeight = height / 200.0;
 
             OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, RoomItem.parent.glc.view.texture[17]);
             OpenGL.glColor3f(Color.R / 255.0f, Color.G / 255.0f, Color.B / 255.0f);
@@ -117,25 +117,25 @@ namespace RoomAndRoomItems
             OpenGL.glVertex3f((float)x1, (float)tHeight, (float)y1);
             OpenGL.glEnd();
 
-            float r = (float)width / 6400.0f;
+            float r = width / 6400.0f;
             OpenGL.glTranslatef((float)x1, (float)tHeight / 2, (float)y1);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x1, (float)-tHeight / 2, (float)-y1);
             OpenGL.glTranslatef((float)x2, (float)tHeight / 2, (float)y2);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x2, (float)-tHeight / 2, (float)-y2);
             OpenGL.glTranslatef((float)x3, (float)tHeight / 2, (float)y3);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x3, (float)-tHeight / 2, (float)-y3);
             OpenGL.glTranslatef((float)x4, (float)tHeight / 2, (float)y4);
             OpenGL.glRotatef(90f, 1f, 0f, 0f);
-            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, (double)height / 400.0, 32, 32);
+            GLU.gluCylinder(RoomItem.parent.glc.view.quadratic, r, r, height / 400.0, 32, 32);
             OpenGL.glRotatef(-90f, 1f, 0f, 0f);
             OpenGL.glTranslatef((float)-x4, (float)-tHeight / 2, (float)-y4);
         }

@@ -71,17 +71,17 @@ namespace RoomAndRoomItems
             OpenGL.glColor3f(this.Color.R / 255f, this.Color.G / 255f, this.Color.B / 255f);
 
 			// seata insert
-			OpenGL.glTranslatef((float)x7,(float)this.height/400.0f,(float)z7);
+			OpenGL.glTranslatef((float)x7,this.height/400.0f,(float)z7);
 			OpenGL.glRotatef(90f,1,0,0);
 			GLU.gluCylinder(RoomItem.parent.glc.view.quadratic,r,r/2f,(height/600.0),32,32);
 			OpenGL.glRotatef(-90f,1,0,0);
-			OpenGL.glTranslatef((float)-x7,-1f*(float)this.height/400.0f,(float)-z7);
+			OpenGL.glTranslatef((float)-x7,-1f*this.height/400.0f,(float)-z7);
 			// bachok insert
-			OpenGL.glTranslatef((float)x7,(float)this.height/1200.0f,(float)z7);
+			OpenGL.glTranslatef((float)x7,this.height/1200.0f,(float)z7);
 			OpenGL.glRotatef(90f,1,0,0);
 			GLU.gluCylinder(RoomItem.parent.glc.view.quadratic,r/2f,r/1.4,(height/1200.0),32,32);
 			OpenGL.glRotatef(-90f,1,0,0);
-			OpenGL.glTranslatef((float)-x7,-1f*(float)this.height/1200.0f,(float)-z7);
+			OpenGL.glTranslatef((float)-x7,-1f*this.height/1200.0f,(float)-z7);
 			
             OpenGL.glBegin(OpenGL.GL_QUADS);
             OpenGL.glTexCoord2f(0f, 0f); OpenGL.glVertex3f((float)x5, (float)y/2f, (float)z5);
